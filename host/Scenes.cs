@@ -1,0 +1,79 @@
+// The scenes and prefabs that Unity's editor would hold, built in code as engine scenes are not written: each holds
+// the objects its scripts need, with their fields set as the editor would. Art is a blank placeholder.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Cover", Cover);
+        Engine.RegisterScene("Help", () => { });
+        Engine.RegisterScene("Garage", () => { });
+        Engine.RegisterScene("Loading", Loading);
+    }
+
+    static GameObject Obj(string name, Transform parent = null)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent, false);
+        return g;
+    }
+
+    static RectTransform Ui(string name, Transform parent = null) => Obj(name, parent).AddComponent<RectTransform>();
+    static T Add<T>(string name, Transform parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
+    static Sprite Art(string name) => new Sprite { name = name };
+
+    static Text Label(string name, Transform parent, string text = "")
+    {
+        Text t = Add<Text>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    /// <summary>A panel moved by a UITween of that name: hidden at scale 0, shown at scale 1.</summary>
+    static UITween Panel(string name, Transform parent, string tweenName)
+    {
+        UITween t = Add<UITween>(name, parent);
+        t.tweenName = tweenName;
+        t.hideScale = t.transform.localScale = Vector3.zero;
+        return t;
+    }
+
+    /// <summary>The screen's canvas, with the "FWindow" object that dialogs attach to.</summary>
+    static Transform Canvas()
+    {
+        RectTransform canvas = Ui("Canvas");
+        Ui("FWindow", canvas);
+        return canvas;
+    }
+
+    static Coins CoinsDisplay(Transform parent)
+    {
+        Coins coins = Add<Coins>("Coins", parent);
+        coins.text = Label("CoinsText", coins.transform);
+        coins.bg = Add<Image>("CoinsBg", coins.transform);
+        coins.addButton = Add<Button>("CoinsAdd", coins.transform);
+        coins.normalSprite = Art("CoinsBg");
+        coins.disableAddButtonSprite = Art("CoinsBgNoAdd");
+        return coins;
+    }
+
+    static void Cover()
+    {
+        Transform canvas = Canvas();
+        Cover cover = Add<Cover>("Cover", canvas);
+        cover.music = Add<Toggle>("Music", canvas);
+        cover.sound = Add<Toggle>("Sound", canvas);
+        Panel("Title", canvas, "Cover");
+        Panel("Settings", canvas, "Setting");
+        CoinsDisplay(canvas);
+    }
+
+    static void Loading()
+    {
+        LoadingAnimate animate = Add<LoadingAnimate>("LoadingAnimate", Canvas());
+        animate.loading = Object.FindObjectOfType<Loading>();
+        animate.car = Ui("LoadingCar", animate.transform);
+    }
+}

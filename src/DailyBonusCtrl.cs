@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DailyBonusCtrl : MonoBehaviour
+{
+    public static bool IsGot()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GoodTriger : MonoBehaviour
+{
+    public int totleGoods;
+    public GameObject[] goods;
+}

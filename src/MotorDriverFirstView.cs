@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MotorDriverFirstView : MonoBehaviour
+{
+    public Transform currentTransform;
+
+    public void FreshRotation()
+    {
+    }
+}

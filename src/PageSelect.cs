@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PageSelect : MonoBehaviour
+{
+    public int maxPage;
+    public int nowPage;
+}

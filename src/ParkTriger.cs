@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ParkTriger : MonoBehaviour
+{
+    public int hitCount;
+    public Transform target;
+}

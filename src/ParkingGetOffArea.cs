@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ParkingGetOffArea : MonoBehaviour
+{
+    public Transform passagerTargetTransform;
+
+    public void ParkngIn()
+    {
+    }
+}

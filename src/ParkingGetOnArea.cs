@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ParkingGetOnArea : MonoBehaviour
+{
+    public Passager currentPasssager;
+    public Transform passagerTargetTransform;
+
+    public void ParkngIn()
+    {
+    }
+}

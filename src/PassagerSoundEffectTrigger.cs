@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PassagerSoundEffectTrigger : MonoBehaviour
+{
+    public void SetFaceToMotorDriver(MotorDriverAnimator driver)
+    {
+    }
+}

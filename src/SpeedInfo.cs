@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SpeedInfo : MonoBehaviour
+{
+    public void SetSpeed(float speed)
+    {
+    }
+}

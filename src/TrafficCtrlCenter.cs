@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TrafficCtrlCenter : MonoBehaviour
+{
+    public Transform playerTarget;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TrafficPointInfo : MonoBehaviour
+{
+    public CurvySpline GetNextPath()
+    {
+        return null;
+    }
+}

@@ -11,6 +11,8 @@ public static partial class Scenes
         Engine.RegisterScene("Help", () => { });
         Engine.RegisterScene("Garage", () => { });
         Engine.RegisterScene("Loading", Loading);
+        Engine.RegisterPrefab("Dialog", Dialog);
+        Engine.RegisterPrefab("ExitGame", () => Ui("ExitGame").gameObject.AddComponent<ExitGame>().gameObject);
     }
 
     static GameObject Obj(string name, Transform parent = null)
@@ -75,5 +77,16 @@ public static partial class Scenes
         LoadingAnimate animate = Add<LoadingAnimate>("LoadingAnimate", Canvas());
         animate.loading = Object.FindObjectOfType<Loading>();
         animate.car = Ui("LoadingCar", animate.transform);
+    }
+
+    static GameObject Dialog()
+    {
+        InfoWindowsCtrl dialog = Ui("Dialog").gameObject.AddComponent<InfoWindowsCtrl>();
+        dialog.body = Ui("Body", dialog.transform);
+        dialog.info = Label("Info", dialog.body);
+        dialog.ok = Add<Button>("OK", dialog.body).gameObject;
+        dialog.yes = Add<Button>("Yes", dialog.body).gameObject;
+        dialog.no = Add<Button>("No", dialog.body).gameObject;
+        return dialog.gameObject;
     }
 }

@@ -8,11 +8,17 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Cover", Cover);
-        Engine.RegisterScene("Help", () => { });
+        Engine.RegisterScene("Help", Help);
+        Engine.RegisterScene("Shop", Shop);
         Engine.RegisterScene("Garage", () => { });
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterPrefab("Dialog", Dialog);
-        Engine.RegisterPrefab("ExitGame", () => Ui("ExitGame").gameObject.AddComponent<ExitGame>().gameObject);
+        Engine.RegisterPrefab("ExitGame", () =>
+        {
+            ExitGame exit = Ui("ExitGame").gameObject.AddComponent<ExitGame>();
+            exit.moreGamesPublisherPageFlag = true;
+            return exit.gameObject;
+        });
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -10,7 +10,8 @@ public static partial class Scenes
         Engine.RegisterScene("Cover", Cover);
         Engine.RegisterScene("Help", Help);
         Engine.RegisterScene("Shop", Shop);
-        Engine.RegisterScene("Garage", () => { });
+        Engine.RegisterScene("Garage", Garage);
+        foreach (string m in new[] { "Moto1", "Moto2", "Moto3" }) Engine.RegisterPrefab("ShowBus/" + m, () => Obj(m));
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterPrefab("Dialog", Dialog);
         Engine.RegisterPrefab("ExitGame", () =>

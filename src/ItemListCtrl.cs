@@ -50,6 +50,7 @@ public class ItemListCtrl : MonoBehaviour
 				GameObject.Destroy(list[i]);
 			}
 			list = new List<GameObject>();
+			itemList.Clear();
 				
 			plane.sizeDelta = new Vector2(datas.Count * 100,100);
 		}
@@ -69,6 +70,7 @@ public class ItemListCtrl : MonoBehaviour
 				// Rows are placed 115 apart starting at x 50.
 				Obj.GetComponent<RectTransform>().anchoredPosition = new Vector2(50 + i * 115, 0);
 				list.Add(Obj);
+				itemList.Add(Obj.GetComponent<ItemBuyButton>());
 			}
 
 			list[i].GetComponent<ItemBuyButton>().LoadData(datas[i]);

@@ -1,0 +1,168 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GarageTests : GameTest
+{
+    const string NoCash = "Not enough cash!\nDo you want to buy some?";
+
+    public GarageTests() => Load("Garage");
+
+    static Garage G => Get<Garage>("Garage");
+    static GameDataEditor.GDECarData Car => G.GetNowCar();
+    static string Text(string name) => Get<Text>(name).text;
+    static bool Shown(string name) => Get<UITween>(name).isShow;
+    static void Yes() => Run("tap Dialog(Clone) OnYes");
+    static void Upgrade() => Run("tap Garage OnClickUpdate", "tap Dialog(Clone) OnYes");
+    static int Money { get => Main.Sington().GetUserData().money; set => Main.Sington().GetUserData().money = value; }
+    static string Keys(ItemListCtrl list) => string.Join(" ", list.itemList.Select(i => i.data.Key));
+    static bool Selected(ItemBuyButton item) => item.selectedFrame[0].enabled;
+    static void Click(ItemBuyButton item) { item.SendMessage("OnClick"); Engine.Step(Program.Frame); }
+
+    [Fact]
+    public void BrowsingShowsEachMotorcycleAndStopsAtTheEnds()
+    {
+        Assert.Equal("Scooter 0 $0.99 300 $0.99", string.Join(" ",
+            new[] { "MotorName", "CarPrice", "BuyItNowPrice", "UpgradePrice", "FullUpgradePrice" }.Select(Text)));
+        Assert.False(Shown("CarLock") || G.leftButton.enabled);
+        Assert.Equal(G.disableColor, G.leftImage.color);
+        Run("tap Garage BuyCar", "tap Garage OnRight");
+        Assert.Null(GameObject.Find("Dialog(Clone)"));
+        Assert.Equal("Cruiser 2000", Text("MotorName") + " " + Text("CarPrice"));
+        Assert.True(Shown("CarLock") && G.leftButton.enabled && G.rightButton.enabled);
+        Assert.True(G.carShows[1].activeSelf && !G.carShows[0].activeSelf);
+        Assert.Equal(50f / 70, G.speedLevel.value, 3);
+        Assert.Equal(55f / 60, G.handlMaxLevelFillImage.fillAmount, 3);
+        Assert.Equal(90 * 50f / 70, G.speedLevelDot.rectTransform.localPosition.x, 2);
+        Run("tap Garage OnRight", "tap Garage OnRight");
+        Assert.Equal("Racer", Text("MotorName"));
+        Assert.False(G.rightButton.enabled);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BuyingWithCoinsUnlocksOrOffersTheShop()
+    {
+        Money = 2500;
+        Run("tap Garage OnRight", "tap Garage BuyCar");
+        Assert.Equal("Do you wanna buy this MotorCycle?", Text("Info"));
+        Yes();
+        Assert.Equal(500, Money);
+        Assert.True(Car.isunlcok);
+        Assert.False(Shown("CarLock"));
+        Run("tap Garage OnRight", "tap Garage BuyCar");
+        Yes();
+        Assert.Equal(NoCash, Text("Info"));
+        Yes();
+        Assert.Equal("Shop", Get<ChangeScene>("ChangeScene").sceneName);
+    }
+
+    [Fact]
+    public void UpgradingWithCoinsGoesToLevelFive()
+    {
+        for (int i = 0; i < 4; i++) Upgrade();
+        Assert.Equal(NoCash, Text("Info"));
+        Assert.Equal((100, 4), (Money, Car.nowLevel));
+        Money = 300;
+        Upgrade();
+        Assert.Equal((0, 5), (Money, Car.nowLevel));
+        Assert.False(Shown("Upgrade") || G.speedLevelDot.enabled);
+    }
+
+    [Fact]
+    public void StorePurchasesChangeNothingUntilPaid()
+    {
+        G.removeAdWithFullUpgrade = true;
+        Run("tap Garage OnFullUpdate", "wait 1");
+        Assert.Equal("car1_full", SDKManager.PendingKey);
+        Assert.True(Shown("Upgrade"));
+        Assert.True(SDKManager.CompletePurchase());
+        Assert.False(Shown("Upgrade"));
+        Assert.True(SDKManager.InterstitialsClosed);
+
+        G.unlockAllEquipmentWithPurchaseMoto = true;
+        Run("tap Garage OnRight", "tap BuyItNow OnPurchaseMoto", "wait 1");
+        Assert.Equal("car2_buy", SDKManager.PendingKey);
+        Assert.True(Shown("CarLock"));
+        Assert.True(SDKManager.CompletePurchase());
+        Assert.False(Shown("CarLock"));
+        Assert.All(G.paints.itemList.Concat(G.wheels.itemList), i => Assert.False(i.carlock.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void PaintsAndWheelsAreChosenOrUnlockedByAnAd()
+    {
+        var paints = G.paints.itemList;
+        Assert.Equal("200", paints[1].needmoney.text);
+        Click(paints[1]);
+        Assert.Equal(InfoWindowsCtrl.notAdCheckInternet, Text("Info"));
+        SDKManager.CompleteRewardAd(paints[1]);
+        Assert.Equal("paint2", Car.nowpaint.Key);
+        Assert.True(Selected(paints[1]) && !Selected(paints[0]) && !paints[1].carlock.gameObject.activeSelf);
+        Click(paints[0]);
+        Assert.Equal("paint1", Car.nowpaint.Key);
+        Assert.True(Selected(paints[0]) && !Selected(paints[1]));
+
+        Run("tap Garage OnRight");
+        var wheels = G.wheels.itemList;
+        Assert.Equal("paint1 paint2 paint3 wheel1 wheel3", Keys(G.paints) + " " + Keys(G.wheels));
+        SDKManager.CompleteRewardAd(wheels[1]);
+        Assert.True(Car.nowwheel.Key == "wheel3" && Selected(wheels[1]));
+        Click(wheels[0]);
+        Assert.Equal("wheel1", Car.nowwheel.Key);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TabsSwitchBannersAndBoardsChangeTheBoard()
+    {
+        Click(G.paints.itemList[1]);
+        Run("tap Garage WheelClick");
+        Assert.Null(GameObject.Find("Dialog(Clone)"));
+        Assert.True(Shown("Wheels") && !Shown("Paints"));
+        Run("tap Garage BoardClick");
+        Assert.True(Shown("Boards") && !Shown("Wheels"));
+        Assert.Equal(Color.white, Get<Image>("BoardButton").color);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Get<Image>("WheelButton").color);
+        Run("tap BoardsItem OnClick");
+        Assert.Equal("WheelUpdate", MasterAudio.Played.Last());
+        Run("tap Garage ShakeBoatUnlockButtons", "wait 0.2");
+        Assert.NotEqual(Vector3.one, Get<Button>("BuyItNow").transform.localScale);
+        Run("wait 1");
+        Assert.Equal(Vector3.one, Get<Button>("CoinUnlock").transform.localScale);
+    }
+
+    [Fact]
+    public void PlaySavesTheMotorcycleAndBackGoesToCover()
+    {
+        Run("tap Garage OnRight", "tap Garage Play");
+        Assert.Equal("LevelSelect", Get<ChangeScene>("ChangeScene").sceneName);
+        Load("Garage");
+        Assert.Equal("Cruiser", Text("MotorName"));
+        Run("tap Garage OnBack", "wait 2");
+        Assert.Equal("Cover", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void DailyBonusIsGivenOnceADay()
+    {
+        Run("tap Daily OnGet", "wait 0.5");
+        Assert.Equal("1100", Text("CoinsText"));
+        Assert.Null(GameObject.Find("Daily"));
+        Load("Garage");
+        Assert.Null(GameObject.Find("Daily"));
+    }
+
+    [Fact]
+    public void TurntableTurnsAndCameraDistanceFollowsTheAngle()
+    {
+        Transform cam = GameObject.Find("GarageCamera").transform;
+        Assert.InRange(cam.position.z, -12, -11.9f);
+        Run("wait 4.4");
+        Assert.InRange(GameObject.Find("Turntable").transform.eulerAngles.y, 88, 91);
+        Assert.Equal(-8, cam.position.z, 1);
+        Run("wait 4.5");
+        Assert.Equal(-12, cam.position.z, 1);
+    }
+}

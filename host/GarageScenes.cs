@@ -34,7 +34,9 @@ public static partial class Scenes
         g.wheels = List("Wheels", canvas, "WheelBanner", ItemBuyButton.ItemType.wheel);
         g.borads = List("Boards", canvas, "BoardBanner", ItemBuyButton.ItemType.board);
         // The board list is never filled by the Garage: its one row is set up here.
-        GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom("board1", out g.borads.copyobj.GetComponent<ItemBuyButton>().data);
+        ItemBuyButton board = g.borads.copyobj.GetComponent<ItemBuyButton>();
+        GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom("board1", out board.data);
+        board.carlock.gameObject.SetActive(false);
         g.borads.copyobj = null;
         foreach (string tab in new[] { "PaintButton", "WheelButton", "BoardButton" }) Add<Image>(tab, canvas);
         (g.daily = Obj("Daily", canvas)).AddComponent<DailyBonusCtrl>();

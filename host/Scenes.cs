@@ -13,6 +13,7 @@ public static partial class Scenes
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterPrefab("Dialog", Dialog);
         Engine.RegisterPrefab("ExitGame", () => Ui("ExitGame").gameObject.AddComponent<ExitGame>().gameObject);
+        RegisterLevel();
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -762,6 +762,7 @@ public class CarParkGameRule : MonoBehaviour {
 
     public void OnNextLevel()
     {
+        TimeManager.scale = 1;
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
             Loading.LoadScene("Cover");

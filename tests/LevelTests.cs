@@ -1,0 +1,167 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelTests : GameTest
+{
+    static GameDataEditor.GDEUserDataData User => Main.Sington().GetUserData();
+    static CarParkGameRule Rule => Get<CarParkGameRule>("GameRule");
+    static bool Shown(string name) => GameObject.Find(name) != null;
+
+    static CarParkGameRule Ride()
+    {
+        Load("ingame");
+        Run("wait 1");
+        return Rule;
+    }
+
+    [Fact]
+    public void LevelSelectPagesLevelsAndStartsOnlyUnlockedOnes()
+    {
+        Main.Sington().GetNowLevelData(3).isunlcok = true;
+        User.nowScene = "";
+        Load("LevelSelect");
+        Run("wait 0.2");
+        var dots = Get<PagePoint1>("PagePoint");
+        Assert.Equal(2, dots.points.Count);
+        Assert.Equal("2", Get<Text>("LevelButton1").text);
+        Assert.True(!Shown("Lock0") && Shown("Lock1"));
+        Run("tap PageSelect OnSelectLevel 1");
+        Assert.Equal("LevelSelect", Application.loadedLevelName);
+        Run("tap PageSelect OnNextPage", "tap PageSelect OnNextPage");
+        Assert.Equal("3", Get<Text>("LevelButton0").text);
+        Assert.False(Shown("LevelButton1"));
+        Assert.Same(dots.choosePoint, dots.points[1].sprite);
+        Run("tap PageSelect OnPrePage");
+        Assert.Equal("1", Get<Text>("LevelButton0").text);
+        Run("tap PageSelect OnNextPage", "tap PageSelect OnSelectLevel 0", "wait 1.5");
+        Assert.Equal("ingame", Application.loadedLevelName);
+        Assert.Equal(3, User.nowlevel);
+        Assert.Equal("ingame", User.nowScene);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LevelStartsWithItsMotorcycleAndGivesControlAfterTheOpening()
+    {
+        User.nowlevel = 2;
+        User.nowcar = "car2";
+        Load("ingame");
+        CarParkGameRule rule = Rule;
+        Transform start = Get<LevelCreator>("Level2(Clone)").startPoint.transform;
+        Assert.Equal("car2(Clone)", rule.userCar.name);
+        Assert.Equal(start.position, rule.userCar.transform.position);
+        Assert.Equal(start.rotation.eulerAngles, rule.userCar.transform.eulerAngles);
+        Assert.Same(rule.userCar.transform.Find("CameraTarget"), rule.followCamera.target);
+        Assert.Equal("0/3", Get<Text>("Goods").text);
+        Assert.Equal("03:19", Get<Text>("Time").text);
+        Assert.Equal(Vector3.zero, GameObject.Find("ControlButtons").transform.localScale);
+        Run("wait 1");
+        Assert.True(rule.userCar.canControl);
+        Assert.Equal(Vector3.one, GameObject.Find("ControlButtons").transform.localScale);
+        Run("wait 2");
+        Assert.True((rule.followCamera.transform.position - rule.followCamera.target.position - new Vector3(-5, 2, 0)).magnitude < 0.5f);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RidingMovesTheMotorcycleAndTheHudFollows()
+    {
+        CarParkGameRule rule = Ride();
+        Vector3 from = rule.userCar.transform.position;
+        Run("axis Vertical 1", "wait 2");
+        Assert.True(rule.userCar.transform.position.z > from.z + 10);
+        Assert.Equal(((int)rule.userCar.Speed).ToString(), Get<Text>("Speed").text);
+        Run("axis Horizontal 1", "wait 0.5");
+        Assert.True(rule.userCar.transform.position.x > from.x + 1);
+        Assert.Equal("02:56", Get<Text>("Time").text);
+    }
+
+    [Fact]
+    public void TimeOutShowsTheTextThenTheFailPanelOnce()
+    {
+        CarParkGameRule rule = Ride();
+        int ads = SDKManager.InterstitialsShown;
+        Run("wait 179");
+        Assert.Equal("00:00", Get<Text>("Time").text);
+        Assert.Equal("Time Out!", Get<Text>("Info").text);
+        Assert.Contains("TimeOut", MasterAudio.Played);
+        Assert.False(Shown("Fail"));
+        Run("wait 1.1");
+        Assert.True(Shown("Fail"));
+        Assert.Equal(0, Time.timeScale);
+        Run("wait 2");
+        Assert.Equal(ads + 1, SDKManager.InterstitialsShown);
+    }
+
+    [Fact]
+    public void OnlyAFastHitOnSolidNonGroundCrashes()
+    {
+        CarParkGameRule rule = Ride();
+        Vector3 at = rule.userCar.transform.position;
+        foreach (var (z, layer) in new[] { (3, 0), (8, 9), (20, 0) })
+        {
+            Collider box = new GameObject("Box").AddComponent<Collider>();
+            box.gameObject.layer = layer;
+            box.transform.position = at + new Vector3(0, 0, z);
+            box.size = new Vector3(10, 5, 1);
+        }
+        Run("axis Vertical 1", "wait 1.5");
+        Assert.True(rule.userCar.transform.position.z > at.z + 8);
+        Assert.Equal("Camera1", rule.followCamera.cameraName);
+        Run("wait 1");
+        Assert.Equal("Dead", rule.followCamera.cameraName);
+        Run("wait 2");
+        Assert.False(rule.userCar.gameObject.activeSelf);
+        Assert.True(Shown("fireExplosionBase(Clone)"));
+        Assert.Contains("explosion", MasterAudio.Played);
+        Run("wait 3");
+        Assert.Equal(rule.crashInfo, Get<Text>("Info").text);
+        Run("wait 2.1");
+        Assert.True(Shown("Fail"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PauseOnlyWhileRidingAndItsMenuGoesOn()
+    {
+        Load("ingame");
+        Run("tap GameRule ShowPause", "key Escape");
+        Assert.False(Shown("Pause") || Shown("ExitGame"));
+        Run("wait 1", "tap GameRule ShowPause");
+        Assert.True(Shown("Pause"));
+        Assert.Equal(0, Time.timeScale);
+        Run("tap GameRule HidePause", "wait 1.1");
+        Assert.False(Shown("Pause"));
+        Assert.Equal(1, Time.timeScale);
+        CarParkGameRule rule = Rule;
+        Run("tap GameRule ShowPause", "tap GameRule OnReset", "wait 1.5");
+        Assert.NotSame(rule, Rule);
+        foreach (var (method, level, scene, next) in new[] { ("OnNextLevel", 1, "Garage", 2), ("OnNextLevel", 3, "Cover", 3),
+            ("OnLevelSelect", 1, "Garage", 1), ("OnMenu", 1, "Cover", 1) })
+        {
+            User.nowlevel = level;
+            Load("ingame");
+            Run("wait 1", "tap GameRule ShowPause", "tap GameRule " + method, "wait 1.5");
+            Assert.Equal(scene, Application.loadedLevelName);
+            Assert.Equal(next, User.nowlevel);
+            Assert.Equal(1, Time.timeScale);
+        }
+    }
+
+    [Fact]
+    public void CamerasCycleWhileRidingAndFirstViewMountsTheRider()
+    {
+        Load("ingame");
+        CarParkGameRule rule = Rule;
+        Transform camera = GameObject.Find("Main Camera").transform;
+        Run("tap GameRule CameraNextChange", "wait 1", "tap GameRule CameraNextChange");
+        Assert.Equal("Camera2", rule.followCamera.cameraName);
+        Run("tap GameRule CameraNextChange");
+        Assert.True(rule.motorDriverFirstView.enabled);
+        Assert.Equal(rule.motorDriverFirstView.currentTransform.position, camera.position);
+        Run("tap GameRule CameraNextChange");
+        Assert.Equal("Camera1", rule.followCamera.cameraName);
+        Assert.Same(rule.followCameraRotation.normalTargetCameraParent, camera.parent);
+    }
+}

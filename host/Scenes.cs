@@ -20,6 +20,7 @@ public static partial class Scenes
             exit.moreGamesPublisherPageFlag = true;
             return exit.gameObject;
         });
+        RegisterLevel();
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -59,7 +59,6 @@ public class MenuTests : GameTest
     [Fact]
     public void BackKeyOpensOneExitDialogInMenusOnly()
     {
-        Engine.RegisterScene("ingame", () => { }); // Main looks only at the game scene's name
         Load("ingame");
         Run("key Escape");
         Loading.LoadScene("Cover", "Loading", false);

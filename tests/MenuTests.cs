@@ -61,6 +61,7 @@ public class MenuTests : GameTest
     {
         Load("ingame");
         Run("key Escape");
+        SDKManager.InterstitialsShown = 0; // the game scene asks for its own at its start
         Loading.LoadScene("Cover", "Loading", false);
         Run("wait 0.1", "key Escape", "wait 1", "key Escape", "key Escape");
         Assert.Equal("Cover", Application.loadedLevelName);

@@ -70,6 +70,7 @@ public static partial class Scenes
         ui.blackmask = Add<Image>("BlackMask", canvas).gameObject;
         ui.skipButton = Add<Button>("Skip", canvas);
         ui.controlButtonsRoot = Ui("ControlButtons", canvas);
+        World(canvas);
     }
 
     /// <summary>A level: its start point (where the motorcycle stands) and final point.</summary>
@@ -94,6 +95,7 @@ public static partial class Scenes
         bike.AddComponent<Rigidbody>();
         bike.AddComponent<RMCRealisticMotorcycleController>();
         bike.AddComponent<MotorCrash>();
+        bike.AddComponent<MiniMapPoint>().type = MiniMapPoint.MiniPointType.Player;
         MotorDriverAnimator driver = bike.AddComponent<MotorDriverAnimator>();
         driver.passagerTargetTransform = Point("PassagerSeat", bike.transform, new Vector3(0, 1, -0.5f));
         // Right side [0], left [1]; getting on walks from the side to the seat, getting off the other way.

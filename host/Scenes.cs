@@ -21,6 +21,8 @@ public static partial class Scenes
             return exit.gameObject;
         });
         RegisterLevel();
+        Engine.RegisterScene("InitCity", () => Obj("InitCity"));
+        Engine.RegisterScene("LevelTools", LevelTools);
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -1,6 +1,37 @@
 using UnityEngine;
 
+/// <summary>
+/// Runs the level's AI cars: a car far from the player drives on as a ghost and comes back where its ghost is
+/// when the player is near again.
+/// </summary>
 public class TrafficCtrlCenter : MonoBehaviour
 {
     public Transform playerTarget;
+    const float ghostDistance = 60;
+    AICar[] cars;
+
+    void Start()
+    {
+        cars = FindObjectsOfType<AICar>();
+    }
+
+    void Update()
+    {
+        if (playerTarget == null)
+        {
+            return;
+        }
+        foreach (AICar car in cars)
+        {
+            bool far = Vector3.Distance(car.isGhost ? car.NowPosition() : car.transform.position, playerTarget.position) > ghostDistance;
+            if (far != car.isGhost)
+            {
+                car.SetGhost(far);
+            }
+            if (car.isGhost)
+            {
+                car.GhostMove();
+            }
+        }
+    }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): plain physics. A Collider is a box (center, size in world units) on its
-// object; a Rigidbody that is not kinematic moves by its velocity; triggers and collisions send their messages;
-// raycasts hit the solid boxes.
+// object; a Rigidbody that is not kinematic moves by its velocity, slowed by its drag; triggers and collisions send
+// their messages; raycasts hit the solid boxes.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -27,6 +27,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
+        public float drag;
         public bool isKinematic;
         public Vector3 centerOfMass;
     }
@@ -73,7 +74,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
-                if (!r.isKinematic) r.transform.position += r.velocity * dt;
+                if (!r.isKinematic) r.transform.position += (r.velocity *= Mathf.Clamp01(1 - r.drag * dt)) * dt;
             List<Collider> cs = Colliders();
             touching.RemoveWhere(p => !cs.Contains(p.Item1) || !cs.Contains(p.Item2));
             for (int i = 0; i < cs.Count; i++)

@@ -76,13 +76,12 @@ public static partial class Scenes
     static LevelCreator Level(int n)
     {
         LevelCreator level = Add<LevelCreator>("Level" + n);
-        level.missionCount = n + 1;
         level.startPoint = Add<StartPoint>("StartPoint", level.transform).gameObject;
         level.startPoint.transform.localPosition = new Vector3(20 * n, 0, 0);
         level.startPoint.transform.localEulerAngles = new Vector3(0, 90 * (n - 1), 0);
         level.finalPoint = Obj("FinalPoint", level.transform);
         level.finalPoint.transform.localPosition = new Vector3(20 * n, 0, 200);
-        return level;
+        return Missions(level, n);
     }
 
     /// <summary>A motorcycle: rider, passenger seat and walking paths, first-person mount, body and camera target.</summary>

@@ -14,6 +14,7 @@ public static partial class Scenes
         foreach (string m in new[] { "Moto1", "Moto2", "Moto3" }) Engine.RegisterPrefab("ShowBus/" + m, () => Obj(m));
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterPrefab("Dialog", Dialog);
+        Engine.RegisterPrefab("ParkInfo", ParkInfoBar);
         Engine.RegisterPrefab("ExitGame", () =>
         {
             ExitGame exit = Ui("ExitGame").gameObject.AddComponent<ExitGame>();

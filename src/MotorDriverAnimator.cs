@@ -7,12 +7,17 @@ public class MotorDriverAnimator : MonoBehaviour
     public Transform[] passagerGetOnPath;
     public Transform[] passagerGetOffPath;
     public Transform passagerTargetTransform;
+    // No IK or wheel effects here: each keeps the state it was told.
+    public float passagerIkControlWeight;
+    public bool wheelSkidAnyway;
 
     public void SetPassagerIkControlWeight(float weight)
     {
+        passagerIkControlWeight = weight;
     }
 
     public void ToggleWheelSkidAnyway(bool skid)
     {
+        wheelSkidAnyway = skid;
     }
 }

@@ -6,5 +6,6 @@ public class ParkingGetOffArea : MonoBehaviour
 
     public void ParkngIn()
     {
+        NotificationCenter.DefaultCenter.PostNotification(this, "MotorBikeGetOffAreaPark");
     }
 }

@@ -7,5 +7,6 @@ public class ParkingGetOnArea : MonoBehaviour
 
     public void ParkngIn()
     {
+        NotificationCenter.DefaultCenter.PostNotification(this, "MotorBikeGetInAreaPark");
     }
 }

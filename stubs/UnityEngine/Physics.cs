@@ -89,7 +89,7 @@ namespace UnityEngine
                     if (overlap == touching.Contains((a, b))) continue;
                     if (overlap) touching.Add((a, b));
                     else touching.Remove((a, b));
-                    if (trigger) Tell(a, overlap ? "OnTriggerEnter" : "OnTriggerExit", b, b);
+                    if (trigger) Tell(a, overlap ? "OnTriggerEnter" : "OnTriggerExit", b, a);
                     else if (overlap)
                     {
                         Vector3 v = (ra ? ra.velocity : Vector3.zero) - (rb ? rb.velocity : Vector3.zero);

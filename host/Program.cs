@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static class Program
 {
     public const float Frame = 1f / 30;
-    const string Help = "commands: tap <object> <method> [arg], key <KeyCode>, axis <name> <value>, wait <seconds>, show, quit";
+    const string Help = "commands: tap <object>[#k] <method> [arg], key <KeyCode>, axis <name> <value>, wait <seconds>, show, quit";
 
     public static void Main()
     {
@@ -36,7 +36,10 @@ public static class Program
             case null:
                 return "";
             case "tap" when w.Length > 2:
-                GameObject target = GameObject.Find(w[1]);
+                // <object>#k: the k-th active object of that name (list rows share one name).
+                string[] id = w[1].Split('#');
+                GameObject target = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+                    .Where(g => g.name == id[0]).ElementAtOrDefault(id.Length > 1 && int.TryParse(id[1], out int k) ? k - 1 : 0);
                 if (target == null) return "no active object " + w[1] + "\n";
                 if (w.Length > 3) target.SendMessage(w[2], Argument(w[3]));
                 else target.SendMessage(w[2]);

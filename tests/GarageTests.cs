@@ -95,7 +95,7 @@ public class GarageTests : GameTest
     {
         var paints = G.paints.itemList;
         Assert.Equal("200", paints[1].needmoney.text);
-        Click(paints[1]);
+        Run("tap PaintsItem(Clone)#2 OnClick"); // the second row, as the player taps it
         Assert.Equal(InfoWindowsCtrl.notAdCheckInternet, Text("Info"));
         SDKManager.CompleteRewardAd(paints[1]);
         Assert.Equal("paint2", Car.nowpaint.Key);

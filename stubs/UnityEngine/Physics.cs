@@ -90,19 +90,18 @@ namespace UnityEngine
                     if (overlap == touching.Contains((a, b))) continue;
                     if (overlap) touching.Add((a, b));
                     else touching.Remove((a, b));
-                    if (trigger) Tell(a, overlap ? "OnTriggerEnter" : "OnTriggerExit", b, a);
+                    if (trigger) Tell(a, b, overlap ? "OnTriggerEnter" : "OnTriggerExit", b, a);
                     else if (overlap)
                     {
                         Vector3 v = (ra ? ra.velocity : Vector3.zero) - (rb ? rb.velocity : Vector3.zero);
-                        Tell(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = v }, new Collision { collider = a, relativeVelocity = -v }, b);
+                        Tell(a, b, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = v }, new Collision { collider = a, relativeVelocity = -v });
                     }
                 }
         }
 
         // Messages go to both objects and to the objects holding their Rigidbodies, disabled components too.
-        static void Tell(Collider a, string message, object toA, object toB, Collider b = null)
+        static void Tell(Collider a, Collider b, string message, object toA, object toB)
         {
-            b = b ?? (Collider)toA;
             foreach (var (c, arg) in new[] { (a, toA), (b, toB) })
             {
                 var targets = new List<GameObject> { c.gameObject };

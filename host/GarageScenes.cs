@@ -1,5 +1,7 @@
 // The Garage scene: browse, buy, upgrade, paints, wheels and boards, daily bonus and the turntable.
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -8,8 +10,8 @@ public static partial class Scenes
     {
         Transform canvas = Canvas();
         Garage g = Add<Garage>("Garage", canvas);
-        g.leftImage = (g.leftButton = Add<Button>("Left", canvas)).gameObject.AddComponent<Image>();
-        g.rightImage = (g.rightButton = Add<Button>("Right", canvas)).gameObject.AddComponent<Image>();
+        g.leftImage = (g.leftButton = Press("Left", canvas, g.OnLeft)).gameObject.AddComponent<Image>();
+        g.rightImage = (g.rightButton = Press("Right", canvas, g.OnRight)).gameObject.AddComponent<Image>();
         g.disableColor = new Color(0.5f, 0.5f, 0.5f, 1);
         g.enableColor = Color.white;
         g.motorNameText = Label("MotorName", canvas);
@@ -20,16 +22,22 @@ public static partial class Scenes
         g.handlLevel = Bar("Handling", canvas, out g.handlLevelFillImage);
         g.handlMaxLevel = Bar("HandlingMax", canvas, out g.handlMaxLevelFillImage);
         g.handLevelDot = Add<Image>("HandlingDot", g.handlLevel.transform);
-        g.upDateNeedMoney = Label("UpgradePrice", Panel("Upgrade", canvas, "UpgradeButton").transform);
-        g.fullDateNeedMoney = Label("FullUpgradePrice", canvas);
+        g.upDateNeedMoney = Label("UpgradePrice", Press("UpgradeButton", Panel("Upgrade", canvas, "UpgradeButton").transform, g.OnClickUpdate).transform);
+        g.fullDateNeedMoney = Label("FullUpgradePrice", Press("FullUpgrade", canvas, g.OnFullUpdate).transform);
+        Press("Play", canvas, g.Play);
+        // The lock overlay covers the screen (and Play) while it shows; its own button shakes the unlock buttons.
         UITween carLock = Panel("CarLock", canvas, "CarLock");
         carLock.isShow = true;
         carLock.transform.localScale = Vector3.one;
-        g.carNeedMoney = Label("CarPrice", carLock.transform);
-        g.purcharMotorPrice = Label("BuyItNowPrice", carLock.transform);
-        g.motoCoinUnlock = Add<Button>("CoinUnlock", carLock.transform);
+        Button cover = Add<Button>("LockCover", carLock.transform);
+        ((RectTransform)cover.transform).sizeDelta = new Vector2(2000, 2000);
+        UnityEventTools.AddObjectPersistentListener(cover.onClick, g.ShakeBoatUnlockButtons, cover);
+        g.carNeedMoney = Label("CarPrice", (g.motoCoinUnlock = Press("CoinUnlock", carLock.transform, g.BuyCar)).transform);
         g.motoUnlockStoreItem = Add<Button>("BuyItNow", carLock.transform);
-        g.motoUnlockStoreItem.gameObject.AddComponent<BuyItNow>().garageControl = g;
+        g.purcharMotorPrice = Label("BuyItNowPrice", g.motoUnlockStoreItem.transform);
+        BuyItNow buyItNow = g.motoUnlockStoreItem.gameObject.AddComponent<BuyItNow>();
+        buyItNow.garageControl = g;
+        UnityEventTools.AddPersistentListener(g.motoUnlockStoreItem.onClick, buyItNow.OnPurchaseMoto);
         g.paints = List("Paints", canvas, "PaintBanner", ItemBuyButton.ItemType.paint);
         g.wheels = List("Wheels", canvas, "WheelBanner", ItemBuyButton.ItemType.wheel);
         g.borads = List("Boards", canvas, "BoardBanner", ItemBuyButton.ItemType.board);
@@ -38,8 +46,12 @@ public static partial class Scenes
         GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom("board1", out board.data);
         board.carlock.gameObject.SetActive(false);
         g.borads.copyobj = null;
-        foreach (string tab in new[] { "PaintButton", "WheelButton", "BoardButton" }) Add<Image>(tab, canvas);
-        (g.daily = Obj("Daily", canvas)).AddComponent<DailyBonusCtrl>();
+        UnityAction[] tabs = { g.PaintClick, g.WheelClick, g.BoardClick };
+        string[] tabNames = { "PaintButton", "WheelButton", "BoardButton" };
+        for (int i = 0; i < 3; i++) Press(tabNames[i], canvas, tabs[i]).gameObject.AddComponent<Image>();
+        Press("Back", canvas, g.OnBack);
+        g.daily = Ui("Daily", canvas).gameObject;
+        Press("Get", g.daily.transform, g.daily.AddComponent<DailyBonusCtrl>().OnGet);
         g.daily.SetActive(false);
         CoinsDisplay(canvas);
 
@@ -65,7 +77,9 @@ public static partial class Scenes
     {
         ItemListCtrl list = Panel(name, parent, tweenName).gameObject.AddComponent<ItemListCtrl>();
         list.plane = Ui("Plane", list.transform);
-        ItemBuyButton row = Ui(name + "Item", list.plane).gameObject.AddComponent<ItemBuyButton>();
+        Button rowButton = Add<Button>(name + "Item", list.plane);
+        ItemBuyButton row = rowButton.gameObject.AddComponent<ItemBuyButton>();
+        UnityEventTools.AddPersistentListener(rowButton.onClick, row.OnClick);
         row.type = type;
         row.button = row.gameObject.AddComponent<Image>();
         row.paintColor = Add<Image>("Color", row.transform);

@@ -1,5 +1,6 @@
 // The level select, the game scene "ingame" (the levels' belongscene) and the prefabs a level loads: Level/Level<n>,
 // Bus/car<n>, the explosion and the tips. The missions and the world add their parts to Level() and InGame().
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,8 +29,11 @@ public static partial class Scenes
         for (int i = 0; i < 2; i++)
         {
             select.levelTexts[i] = Label("LevelButton" + i, canvas);
+            UnityEventTools.AddIntPersistentListener(select.levelTexts[i].gameObject.AddComponent<Button>().onClick, select.OnSelectLevel, i);
             select.levelLocks[i] = Add<Image>("Lock" + i, select.levelTexts[i].transform).gameObject;
         }
+        Press("NextPage", canvas, select.OnNextPage);
+        Press("PrePage", canvas, select.OnPrePage);
         PagePoint1 dots = Add<PagePoint1>("PagePoint", canvas);
         dots.selector = select;
         dots.choosePoint = Art("PointChoose");
@@ -66,10 +70,21 @@ public static partial class Scenes
         ui.starInfo = Label("StarInfo", win);
         ui.timeInfo = Label("TimeInfo", win);
         foreach (string tween in new[] { "Star1", "Star2", "Star3", "winOver", "winOverButton" }) Panel(tween, win, tween);
+        // Each panel's own buttons: resume, next level, restart, menu, level select.
+        Press("Resume", ui.pause.transform, rule.HidePause);
+        Press("Next", win.Find("winOverButton"), rule.OnNextLevel);
+        foreach (Transform panel in new[] { ui.pause.transform, ui.fail.transform, win.Find("winOverButton") })
+        {
+            Press("Restart", panel, rule.OnReset);
+            Press("Menu", panel, rule.OnMenu);
+            Press("LevelSelect", panel, rule.OnLevelSelect);
+        }
         foreach (GameObject panel in new[] { ui.pause, ui.fail, ui.win }) panel.SetActive(false);
         ui.blackmask = Add<Image>("BlackMask", canvas).gameObject;
-        ui.skipButton = Add<Button>("Skip", canvas);
+        ui.skipButton = Press("Skip", canvas, rule.SkipThePasagerWalkAnimator);
         ui.controlButtonsRoot = Ui("ControlButtons", canvas);
+        Press("Pause", ui.controlButtonsRoot, rule.ShowPause);
+        Press("Camera", ui.controlButtonsRoot, rule.CameraNextChange);
         World(canvas);
     }
 

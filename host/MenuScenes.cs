@@ -1,4 +1,5 @@
 // The menu scenes: Help (its intro tween and the control-type choice) and Shop (the coin packs).
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,10 +9,9 @@ public static partial class Scenes
     {
         Transform canvas = Canvas();
         Panel("Help", canvas, "Help");
-        Add<HelpCtrl>("HelpCtrl", canvas);
-        Transform choose = Add<CtrlChoose>("CtrlChoose", canvas).transform;
-        Add<Button>("Choose0", choose);
-        Add<Button>("Choose1", choose);
+        Press("Back", canvas, Add<HelpCtrl>("HelpCtrl", canvas).OnBack);
+        CtrlChoose choose = Add<CtrlChoose>("CtrlChoose", canvas);
+        for (int i = 0; i < 2; i++) UnityEventTools.AddIntPersistentListener(Add<Button>("Choose" + i, choose.transform).onClick, choose.OnChoose, i);
     }
 
     static void Shop()
@@ -25,7 +25,9 @@ public static partial class Scenes
 
     static void Pack(Transform parent, string key, int coins, float price, bool removeAd)
     {
-        BuyCashButton b = Add<Button>(key, parent).gameObject.AddComponent<BuyCashButton>();
+        Button button = Add<Button>(key, parent);
+        BuyCashButton b = button.gameObject.AddComponent<BuyCashButton>();
+        UnityEventTools.AddPersistentListener(button.onClick, b.ClickBuy);
         b.key = key;
         b.AddCoin = coins;
         b.price = price;

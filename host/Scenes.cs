@@ -1,6 +1,8 @@
 // The scenes and prefabs that Unity's editor would hold, built in code as engine scenes are not written: each holds
 // the objects its scripts need, with their fields set as the editor would. Art is a blank placeholder.
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -19,6 +21,9 @@ public static partial class Scenes
         {
             ExitGame exit = Ui("ExitGame").gameObject.AddComponent<ExitGame>();
             exit.moreGamesPublisherPageFlag = true;
+            Press("Yes", exit.transform, exit.Yes);
+            Press("No", exit.transform, exit.No);
+            Press("MoreGames", exit.transform, exit.OnMoreGames);
             return exit.gameObject;
         });
         RegisterLevel();
@@ -36,6 +41,14 @@ public static partial class Scenes
     static RectTransform Ui(string name, Transform parent = null) => Obj(name, parent).AddComponent<RectTransform>();
     static T Add<T>(string name, Transform parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
     static Sprite Art(string name) => new Sprite { name = name };
+
+    /// <summary>A button wired as the editor wires its onClick: to a script's method.</summary>
+    static Button Press(string name, Transform parent, UnityAction call)
+    {
+        Button b = Add<Button>(name, parent);
+        UnityEventTools.AddPersistentListener(b.onClick, call);
+        return b;
+    }
 
     static Text Label(string name, Transform parent, string text = "")
     {
@@ -66,7 +79,7 @@ public static partial class Scenes
         Coins coins = Add<Coins>("Coins", parent);
         coins.text = Label("CoinsText", coins.transform);
         coins.bg = Add<Image>("CoinsBg", coins.transform);
-        coins.addButton = Add<Button>("CoinsAdd", coins.transform);
+        coins.addButton = Press("CoinsAdd", coins.transform, coins.OnShop);
         coins.normalSprite = Art("CoinsBg");
         coins.disableAddButtonSprite = Art("CoinsBgNoAdd");
         return coins;
@@ -76,10 +89,14 @@ public static partial class Scenes
     {
         Transform canvas = Canvas();
         Cover cover = Add<Cover>("Cover", canvas);
-        cover.music = Add<Toggle>("Music", canvas);
-        cover.sound = Add<Toggle>("Sound", canvas);
-        Panel("Title", canvas, "Cover");
-        Panel("Settings", canvas, "Setting");
+        Transform title = Panel("Title", canvas, "Cover").transform;
+        Press("Setting", title, cover.OnSetting);
+        Press("Help", title, cover.OnHelp);
+        Press("Play", title, cover.OnPlayer);
+        Transform settings = Panel("Settings", canvas, "Setting").transform;
+        UnityEventTools.AddPersistentListener((cover.music = Add<Toggle>("Music", settings)).onValueChanged, cover.OnMusic);
+        UnityEventTools.AddPersistentListener((cover.sound = Add<Toggle>("Sound", settings)).onValueChanged, cover.OnSound);
+        Press("Close", settings, cover.OnCloseSetting);
         CoinsDisplay(canvas);
     }
 
@@ -95,9 +112,9 @@ public static partial class Scenes
         InfoWindowsCtrl dialog = Ui("Dialog").gameObject.AddComponent<InfoWindowsCtrl>();
         dialog.body = Ui("Body", dialog.transform);
         dialog.info = Label("Info", dialog.body);
-        dialog.ok = Add<Button>("OK", dialog.body).gameObject;
-        dialog.yes = Add<Button>("Yes", dialog.body).gameObject;
-        dialog.no = Add<Button>("No", dialog.body).gameObject;
+        dialog.ok = Press("OK", dialog.body, dialog.OnNo).gameObject;
+        dialog.yes = Press("Yes", dialog.body, dialog.OnYes).gameObject;
+        dialog.no = Press("No", dialog.body, dialog.OnNo).gameObject;
         return dialog.gameObject;
     }
 }

@@ -31,6 +31,9 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, Func<GameObject> build) => prefabs[path] = build;
         public static void PressKey(KeyCode key) => Input.down.Add(key);
+        /// <summary>What an event calls, as the editor lists it: each call's object, method and static argument (or null).</summary>
+        public static IEnumerable<(Object target, string method, object argument)> Calls(Events.UnityEventBase e) =>
+            e.calls.Select(c => (c.call.Target as Object, c.call.Method.Name, c.arguments?[0]));
         public static void SetAxis(string name, float value) => Input.axes[name] = value;
 
         /// <summary>Fresh start: no objects, kept objects, invokes or prefs; time at zero, timeScale 1.</summary>
@@ -287,6 +290,7 @@ namespace UnityEngine
                         f.SetValue(c, nl);
                     }
                     else if (v is Object) f.SetValue(c, Map(v));
+                    else if (v is Events.UnityEventBase e) f.SetValue(c, e.Copy(Map));
                 }
         }
 

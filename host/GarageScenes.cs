@@ -24,13 +24,14 @@ public static partial class Scenes
         g.handLevelDot = Add<Image>("HandlingDot", g.handlLevel.transform);
         g.upDateNeedMoney = Label("UpgradePrice", Press("UpgradeButton", Panel("Upgrade", canvas, "UpgradeButton").transform, g.OnClickUpdate).transform);
         g.fullDateNeedMoney = Label("FullUpgradePrice", Press("FullUpgrade", canvas, g.OnFullUpdate).transform);
-        Press("Play", canvas, g.Play);
-        // The lock overlay covers the screen (and Play) while it shows; its own button shakes the unlock buttons.
+        Press("Play", canvas, g.Play).transform.localPosition = new Vector3(0, -300, 0);
+        // The lock overlay covers Play while it shows; its own button shakes the unlock buttons.
         UITween carLock = Panel("CarLock", canvas, "CarLock");
         carLock.isShow = true;
         carLock.transform.localScale = Vector3.one;
         Button cover = Add<Button>("LockCover", carLock.transform);
-        ((RectTransform)cover.transform).sizeDelta = new Vector2(2000, 2000);
+        cover.transform.localPosition = new Vector3(0, -300, 0);
+        ((RectTransform)cover.transform).sizeDelta = new Vector2(400, 120);
         UnityEventTools.AddObjectPersistentListener(cover.onClick, g.ShakeBoatUnlockButtons, cover);
         g.carNeedMoney = Label("CarPrice", (g.motoCoinUnlock = Press("CoinUnlock", carLock.transform, g.BuyCar)).transform);
         g.motoUnlockStoreItem = Add<Button>("BuyItNow", carLock.transform);

@@ -19,6 +19,8 @@ public static partial class Scenes
     {
         level.missionCount = n + 1;
         LevelMap map = Add<LevelMap>("LevelMap", level.transform);
+        map.root = map.transform;
+        map.parentKeyStr = "LevelMap";
         for (int i = 0; i < 4; i++)
         {
             Transform point = Point("MissionPoint" + i, map.transform, new Vector3(20 * n + 30 * i - 45, 0, 60));

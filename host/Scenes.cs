@@ -28,7 +28,6 @@ public static partial class Scenes
         });
         RegisterLevel();
         Engine.RegisterScene("InitCity", () => Obj("InitCity"));
-        Engine.RegisterScene("LevelTools", LevelTools);
     }
 
     static GameObject Obj(string name, Transform parent = null)

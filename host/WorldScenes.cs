@@ -1,5 +1,5 @@
 // The game scene's world: the ground, a road of Curvy splines with its AI cars, the mini-map, dancing bystanders, a
-// rideable vehicle, the decorations and the city check (which adds the InitCity scene); and the level editor's tools.
+// rideable vehicle, the decorations and the city check (which adds the InitCity scene).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,8 +23,10 @@ public static partial class Scenes
         for (int i = 0; i < 4; i++) (mini.limits[i] = Ui("Limit" + i, mini.transform)).anchoredPosition = edges[i];
         foreach (int x in new[] { -80, -40 }) Point("Block" + x, null, new Vector3(x, 0, 30)).gameObject.AddComponent<MiniMapKuai>().mapSprite = Art("Block");
 
-        // A loop of two splines; each one's end goes on to the other.
-        Transform road = Obj("Road").transform;
+        // A loop of two splines, under the editor's spline selector; each one's end goes on to the other.
+        CurvySplineSelector selector = Add<CurvySplineSelector>("Road");
+        Transform road = selector.root = selector.transform;
+        selector.parentKeyStr = "Road";
         Vector3[] corners = { new Vector3(-100, 0, 0), new Vector3(-100, 0, 60), new Vector3(-60, 0, 60), new Vector3(-60, 0, 0) };
         var splines = new CurvySpline[2];
         for (int i = 0; i < 2; i++)
@@ -32,6 +34,7 @@ public static partial class Scenes
             splines[i] = Add<CurvySpline>("Road" + i, road);
             for (int k = 0; k < 3; k++) Point("CP" + k, splines[i].transform, corners[(2 * i + k) % 4]).gameObject.AddComponent<CurvySplineSegment>();
         }
+        splines[0].gameObject.AddComponent<CurvySplineCustom>().Reset();
         for (int i = 0; i < 2; i++)
         {
             splines[i].LastVisibleControlPoint.gameObject.AddComponent<TrafficPointInfo>().nextPaths = new[] { splines[1 - i] };
@@ -71,28 +74,4 @@ public static partial class Scenes
         LampCull lamp = Add<Renderer>("Lamp").gameObject.AddComponent<LampCull>();
         lamp.light = Add<Projector>("LampLight", lamp.transform);
     }
-
-    /// <summary>The level editor's tools over a few mission points and splines, some under keyed parents.</summary>
-    static void LevelTools()
-    {
-        LevelMap levelMap = Add<LevelMap>("LevelMap");
-        levelMap.root = Obj("Root", levelMap.transform).transform;
-        levelMap.parentKeyStr = "Park";
-        Transform park = Obj("ParkA", levelMap.root).transform;
-        At<MotorMissionPoint>("A", park, 10);
-        At<MotorMissionPoint>("B1", At<MotorMissionPoint>("B", park, 30).transform, 0);
-        At<MotorMissionPoint>("C", Obj("Other", levelMap.root).transform, 50);
-        CurvySplineSelector selector = Add<CurvySplineSelector>("Selector");
-        selector.root = Obj("Roads").transform;
-        selector.parentKeyStr = "Road";
-        CurvySpline spline = Add<CurvySpline>("S1", Obj("RoadA", selector.root).transform);
-        Add<CurvySpline>("S1b", spline.transform);
-        Add<CurvySpline>("S2", Obj("Side", selector.root).transform);
-        foreach (int x in new[] { 0, 10, 20 }) At<CurvySplineSegment>("CP", spline.transform, x);
-        CurvySplineCustom custom = spline.gameObject.AddComponent<CurvySplineCustom>();
-        custom.targetCurvySpline = spline;
-        custom.paintedPosition = new Vector3(12, 0, 0);
-    }
-
-    static T At<T>(string name, Transform parent, float x) where T : Component => Point(name, parent, new Vector3(x, 0, 0)).gameObject.AddComponent<T>();
 }

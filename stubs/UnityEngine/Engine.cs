@@ -40,7 +40,7 @@ namespace UnityEngine
             all.Clear(); assets.Clear(); invokes.Clear(); timedDestroys.Clear(); destroys.Clear(); loads.Clear();
             Errors.Clear(); OpenedURLs.Clear(); Input.down.Clear(); Input.axes.Clear();
             QuitRequested = false; fixedTime = 0; building = 0;
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.time = Time.realtimeSinceStartup = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;
             Application.loadedLevelName = "";
             PlayerPrefs.DeleteAll();
@@ -53,7 +53,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += seconds;
             Time.realtimeSinceStartup += seconds;
             RunStarts();
             fixedTime += Time.deltaTime;
@@ -336,7 +335,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
@@ -344,9 +342,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
+        Escape = 27, C = 99, V = 118
     }
 
     public static class Input
@@ -354,7 +350,6 @@ namespace UnityEngine
         internal static HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
     }
 
@@ -382,7 +377,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);

@@ -93,13 +93,12 @@ namespace GameDataEditor
             Type t = typeof(T);
             fields.TryGetValue(field, out object v);
             if (PlayerPrefs.HasKey(k))
-                v = t == typeof(float) ? PlayerPrefs.GetFloat(k) : t == typeof(string) ? PlayerPrefs.GetString(k) : (object)PlayerPrefs.GetInt(k);
+                v = t == typeof(string) ? PlayerPrefs.GetString(k) : (object)PlayerPrefs.GetInt(k);
             if (v == null) return default(T);
             if (t == typeof(Color))
             {
-                Dictionary<string, object> d = v as Dictionary<string, object>;
-                List<object> l = v as List<object>;
-                Func<int, float> c = i => Convert.ToSingle(d != null ? d["rgba".Substring(i, 1)] : l[i], CultureInfo.InvariantCulture);
+                Dictionary<string, object> d = (Dictionary<string, object>)v;
+                Func<int, float> c = i => Convert.ToSingle(d["rgba".Substring(i, 1)], CultureInfo.InvariantCulture);
                 return (T)(object)new Color(c(0), c(1), c(2), c(3));
             }
             return (T)Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
@@ -109,8 +108,7 @@ namespace GameDataEditor
         {
             string k = Key + "_" + field;
             object v = value;
-            if (v is float f) PlayerPrefs.SetFloat(k, f);
-            else if (v is int || v is bool) PlayerPrefs.SetInt(k, Convert.ToInt32(v));
+            if (v is int || v is bool) PlayerPrefs.SetInt(k, Convert.ToInt32(v));
             else PlayerPrefs.SetString(k, v as string ?? "");
             PlayerPrefs.Save();
         }
@@ -145,31 +143,31 @@ namespace GameDataEditor
 
     public class GDELevelDataData : GDEDataBase
     {
-        public float Time { get => Get<float>(); set => Set(value); }
-        public float g1st { get => Get<float>(); set => Set(value); }
-        public float g2st { get => Get<float>(); set => Set(value); }
-        public float g3st { get => Get<float>(); set => Set(value); }
-        public int money { get => Get<int>(); set => Set(value); }
+        public float Time => Get<float>();
+        public float g1st => Get<float>();
+        public float g2st => Get<float>();
+        public float g3st => Get<float>();
+        public int money => Get<int>();
         public int nowStars { get => Get<int>(); set => Set(value); }
         public bool isunlcok { get => Get<bool>(); set => Set(value); }
-        public string belongscene { get => Get<string>(); set => Set(value); }
+        public string belongscene => Get<string>();
     }
 
     public class GDECarData : GDEDataBase
     {
-        public string toshow { get => Get<string>(); set => Set(value); }
+        public string toshow => Get<string>();
         public bool isunlcok { get => Get<bool>(); set => Set(value); }
         public int nowLevel { get => Get<int>(); set => Set(value); }
-        public float speed { get => Get<float>(); set => Set(value); }
-        public float speedAdd { get => Get<float>(); set => Set(value); }
-        public float handl { get => Get<float>(); set => Set(value); }
-        public float handlAdd { get => Get<float>(); set => Set(value); }
-        public int money { get => Get<int>(); set => Set(value); }
-        public int upDateMoney { get => Get<int>(); set => Set(value); }
-        public float fullyUpdatePricePrice { get => Get<float>(); set => Set(value); }
-        public float buyItNowPrice { get => Get<float>(); set => Set(value); }
-        public string buyItNowKey { get => Get<string>(); set => Set(value); }
-        public string fullUpdatekey { get => Get<string>(); set => Set(value); }
+        public float speed => Get<float>();
+        public float speedAdd => Get<float>();
+        public float handl => Get<float>();
+        public float handlAdd => Get<float>();
+        public int money => Get<int>();
+        public int upDateMoney => Get<int>();
+        public float fullyUpdatePricePrice => Get<float>();
+        public float buyItNowPrice => Get<float>();
+        public string buyItNowKey => Get<string>();
+        public string fullUpdatekey => Get<string>();
         public List<GDEItemData> paint_list => Items();
         public List<GDEItemData> wheel_list => Items();
         public GDEPaintData nowpaint { get => Make(Get<string>()) as GDEPaintData; set => Set(value?.Key); }
@@ -179,9 +177,9 @@ namespace GameDataEditor
     public class GDEItemData : GDEDataBase
     {
         public bool isunlcok { get => Get<bool>(); set => Set(value); }
-        public int money { get => Get<int>(); set => Set(value); }
+        public int money => Get<int>();
         public Color paintcolor => Get<Color>();
-        public string icon { get => Get<string>(); set => Set(value); }
+        public string icon => Get<string>();
     }
 
     public class GDEPaintData : GDEItemData { }

@@ -37,15 +37,12 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 relativeVelocity;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
-        public float distance;
+        public Vector3 point;
         public Collider collider;
-        public Transform transform => collider.transform;
     }
 
     public struct LayerMask
@@ -121,7 +118,7 @@ namespace UnityEngine
             foreach (Collider c in Colliders().Where(c => !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
-                Vector3 min = c.Min, max = c.Max, normal = Vector3.zero;
+                Vector3 min = c.Min, max = c.Max;
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
                 {
@@ -129,16 +126,12 @@ namespace UnityEngine
                     float lo = k == 0 ? min.x : k == 1 ? min.y : min.z, hi = k == 0 ? max.x : k == 1 ? max.y : max.z;
                     if (Mathf.Abs(dk) < 1e-8f) { miss = o < lo || o > hi; continue; }
                     float t1 = (lo - o) / dk, t2 = (hi - o) / dk;
-                    if (Mathf.Min(t1, t2) > enter)
-                    {
-                        enter = Mathf.Min(t1, t2);
-                        normal = new Vector3(k == 0 ? -Mathf.Sign(dk) : 0, k == 1 ? -Mathf.Sign(dk) : 0, k == 2 ? -Mathf.Sign(dk) : 0);
-                    }
+                    enter = Mathf.Max(enter, Mathf.Min(t1, t2));
                     exit = Mathf.Min(exit, Mathf.Max(t1, t2));
                 }
                 if (miss || enter > exit || enter < 0 || enter > best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { point = origin + d * enter, normal = normal, distance = enter, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * enter, collider = c };
             }
             return hitInfo.collider != null;
         }

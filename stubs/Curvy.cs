@@ -4,12 +4,12 @@ using UnityEngine;
 
 public enum CurvyClamping { Clamp, Loop, PingPong }
 
-public enum CurvyInterpolation { Linear, CatmullRom, TCB, Bezier }
+public enum CurvyInterpolation { Linear }
 
 // A control point: the spline's child object.
 public class CurvySplineSegment : MonoBehaviour
 {
-    public Vector3 Position { get => transform.position; set => transform.position = value; }
+    public Vector3 Position => transform.position;
 }
 
 // TF runs 0..1 in proportion to the length along the polyline; points are read fresh on each call.

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Linear, InOutSine, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { Linear, InOutSine, OutQuad, OutBack }
     public enum LoopType { Restart, Yoyo }
 
     public class Tween
@@ -29,9 +29,7 @@ namespace DG.Tweening
             switch (e)
             {
                 case Ease.InOutSine: return (1 - Mathf.Cos(Mathf.PI * x)) / 2;
-                case Ease.InQuad: return x * x;
                 case Ease.OutQuad: return 1 - y * y;
-                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - 2 * y * y;
                 case Ease.OutBack: return 1 + 2.70158f * y * y * y + 1.70158f * y * y;
                 default: return x;
             }

@@ -7,7 +7,6 @@ namespace DarkTonic.MasterAudio { }
 public static class MasterAudio
 {
     public static List<string> Played = new List<string>();
-    public static string Playlist;
 
     public static bool PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f,
         string variationName = null, bool isChaining = false, bool isSingleSoundPlay = false)
@@ -23,15 +22,10 @@ public static class MasterAudio
     {
         float v = PersistentAudioSettings.MusicVolume ?? 1f;
         if (v <= 0) return;
-        Playlist = playlistName;
         Debug.Log("MasterAudio: playlist " + playlistName + " at volume " + v);
     }
 
-    public static void StopAllPlaylists()
-    {
-        Playlist = null;
-        Debug.Log("MasterAudio: playlists stopped");
-    }
+    public static void StopAllPlaylists() => Debug.Log("MasterAudio: playlists stopped");
 }
 
 public static class PersistentAudioSettings

@@ -12,14 +12,14 @@ public class SDKComponent : MonoBehaviour
 
 public class SDKManager
 {
-    public enum InterstitialAdsType { InterstitialAd, PauseAd, ExitAd }
+    public enum InterstitialAdsType { InterstitialAd }
 
     static readonly SDKManager instance = new SDKManager();
     const string NoAdsKey = "SDK_NoInterstitialAds";
 
     // In-memory state (tests may reset it); lasting state is in PlayerPrefs.
     public static int InterstitialsShown;
-    public static SDKComponent PendingBuyer, RewardAdWatcher;
+    public static SDKComponent PendingBuyer;
     public static string PendingKey;
 
     public static SDKManager Instance() => instance;
@@ -50,11 +50,7 @@ public class SDKManager
 
     public bool IsRewardAdReady() => false;
 
-    public void WatchRewardAd(SDKComponent watcher)
-    {
-        RewardAdWatcher = watcher;
-        Debug.Log("SDK: rewarded ad requested");
-    }
+    public void WatchRewardAd(SDKComponent watcher) => Debug.Log("SDK: rewarded ad requested");
 
     // Test-only: the store pays the pending purchase; false when none is pending or its buyer is gone.
     public static bool CompletePurchase()
@@ -74,7 +70,7 @@ public class SDKManager
     public static void ResetState()
     {
         InterstitialsShown = 0;
-        PendingBuyer = RewardAdWatcher = null;
+        PendingBuyer = null;
         PendingKey = null;
         RatemeLevelHandler.Levels.Clear();
     }

@@ -1,19 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves its object between a hide state and a show state (local position, euler rotation, scale)
-/// on unscaled time, so panels still move while the game is paused.
+/// Moves its object between a hide state and a show state (local position, scale) in 0.3 s
+/// of unscaled time, so panels still move while the game is paused.
 /// </summary>
 public class UITween : MonoBehaviour
 {
     public string tweenName;
     public Vector3 hidePosition;
-    public Vector3 hideRotation;
     public Vector3 hideScale = Vector3.one;
     public Vector3 showPosition;
-    public Vector3 showRotation;
     public Vector3 showScale = Vector3.one;
-    public float duration = 0.3f;
     public bool isShow;
 
     // 0 is the hide state, 1 the show state.
@@ -28,7 +25,7 @@ public class UITween : MonoBehaviour
     {
         if (value != (isShow ? 1 : 0))
         {
-            value = Mathf.Clamp01(value + (isShow ? 1 : -1) * Time.unscaledDeltaTime / duration);
+            value = Mathf.Clamp01(value + (isShow ? 1 : -1) * Time.unscaledDeltaTime / 0.3f);
             Apply();
         }
     }
@@ -36,7 +33,6 @@ public class UITween : MonoBehaviour
     void Apply()
     {
         transform.localPosition = Vector3.Lerp(hidePosition, showPosition, value);
-        transform.localEulerAngles = Vector3.Lerp(hideRotation, showRotation, value);
         transform.localScale = Vector3.Lerp(hideScale, showScale, value);
     }
 
@@ -44,7 +40,7 @@ public class UITween : MonoBehaviour
     {
         isShow = show;
         // An inactive object gets no Update: it takes the end state at once.
-        if (!gameObject.activeInHierarchy || duration <= 0)
+        if (!gameObject.activeInHierarchy)
         {
             value = show ? 1 : 0;
             Apply();

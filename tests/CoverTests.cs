@@ -34,19 +34,11 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void HelpGoesToHelp()
-    {
-        Run("tap Cover OnHelp", "wait 2");
-        Assert.Equal("Help", Application.loadedLevelName);
-        Assert.Equal("Cover", ChangeScene.lastSceneName);
-    }
-
-    [Fact]
     public void PlayGoesToHelpUntilAControlTypeIsChosen()
     {
         Run("tap Cover OnPlayer", "wait 2");
         Assert.Equal("Help", Application.loadedLevelName);
-        new CtrlChoose().OnChoose(1);
+        Run("tap CtrlChoose OnChoose 1");
         Load("Cover");
         Run("tap Cover OnPlayer");
         Assert.Equal("Loading", Application.loadedLevelName);

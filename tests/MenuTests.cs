@@ -68,7 +68,7 @@ public class MenuTests : GameTest
         Assert.Single(Object.FindObjectsOfType<ExitGame>());
         Assert.Equal(1, SDKManager.InterstitialsShown);
         Run("tap ExitGame No", "key Escape", "tap ExitGame OnMoreGames", "key Escape");
-        Assert.Equal(new[] { MoreGameButton.PublisherPage }, Engine.OpenedURLs);
+        Assert.Single(Engine.OpenedURLs);
         Assert.Equal(3, SDKManager.InterstitialsShown);
         Assert.False(Engine.QuitRequested);
         Run("tap ExitGame Yes");

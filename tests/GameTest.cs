@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,4 +25,19 @@ public abstract class GameTest
     }
 
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    protected static string Text(string name) => Get<Text>(name).text;
+    protected static bool Shown(string name) => GameObject.Find(name) != null;
+
+    protected static GameDataEditor.GDEUserDataData User => Main.Sington().GetUserData();
+    protected static CarParkGameRule Rule => Get<CarParkGameRule>("GameRule");
+    protected static Transform Bike => Rule.userCar.transform;
+
+    /// <summary>The game scene at the given level, once the rider has control.</summary>
+    protected static CarParkGameRule Ride(int level = 1)
+    {
+        User.nowlevel = level;
+        Load("ingame");
+        Run("wait 1");
+        return Rule;
+    }
 }

@@ -11,8 +11,7 @@ public class GarageTests : GameTest
 
     static Garage G => Get<Garage>("Garage");
     static GameDataEditor.GDECarData Car => G.GetNowCar();
-    static string Text(string name) => Get<Text>(name).text;
-    static bool Shown(string name) => Get<UITween>(name).isShow;
+    static bool InView(string name) => Get<UITween>(name).isShow;
     static void Yes() => Run("tap Dialog(Clone) OnYes");
     static void Upgrade() => Run("tap Garage OnClickUpdate", "tap Dialog(Clone) OnYes");
     static int Money { get => Main.Sington().GetUserData().money; set => Main.Sington().GetUserData().money = value; }
@@ -25,12 +24,12 @@ public class GarageTests : GameTest
     {
         Assert.Equal("Scooter 0 $0.99 300 $0.99", string.Join(" ",
             new[] { "MotorName", "CarPrice", "BuyItNowPrice", "UpgradePrice", "FullUpgradePrice" }.Select(Text)));
-        Assert.False(Shown("CarLock") || G.leftButton.enabled);
+        Assert.False(InView("CarLock") || G.leftButton.enabled);
         Assert.Equal(G.disableColor, G.leftImage.color);
         Run("tap Garage BuyCar", "tap Garage OnRight");
         Assert.Null(GameObject.Find("Dialog(Clone)"));
         Assert.Equal("Cruiser 2000", Text("MotorName") + " " + Text("CarPrice"));
-        Assert.True(Shown("CarLock") && G.leftButton.enabled && G.rightButton.enabled);
+        Assert.True(InView("CarLock") && G.leftButton.enabled && G.rightButton.enabled);
         Assert.True(G.carShows[1].activeSelf && !G.carShows[0].activeSelf);
         Assert.Equal(50f / 70, G.speedLevel.value, 3);
         Assert.Equal(55f / 60, G.handlMaxLevelFillImage.fillAmount, 3);
@@ -50,12 +49,12 @@ public class GarageTests : GameTest
         Yes();
         Assert.Equal(500, Money);
         Assert.True(Car.isunlcok);
-        Assert.False(Shown("CarLock"));
+        Assert.False(InView("CarLock"));
         Run("tap Garage OnRight", "tap Garage BuyCar");
         Yes();
         Assert.Equal(NoCash, Text("Info"));
-        Yes();
-        Assert.Equal("Shop", Get<ChangeScene>("ChangeScene").sceneName);
+        Run("tap Dialog(Clone) OnYes", "wait 2");
+        Assert.Equal("Shop", Application.loadedLevelName);
     }
 
     [Fact]
@@ -67,7 +66,7 @@ public class GarageTests : GameTest
         Money = 300;
         Upgrade();
         Assert.Equal((0, 5), (Money, Car.nowLevel));
-        Assert.False(Shown("Upgrade") || G.speedLevelDot.enabled);
+        Assert.False(InView("Upgrade") || G.speedLevelDot.enabled);
     }
 
     [Fact]
@@ -76,17 +75,17 @@ public class GarageTests : GameTest
         G.removeAdWithFullUpgrade = true;
         Run("tap Garage OnFullUpdate", "wait 1");
         Assert.Equal("car1_full", SDKManager.PendingKey);
-        Assert.True(Shown("Upgrade"));
+        Assert.True(InView("Upgrade"));
         Assert.True(SDKManager.CompletePurchase());
-        Assert.False(Shown("Upgrade"));
+        Assert.False(InView("Upgrade"));
         Assert.True(SDKManager.InterstitialsClosed);
 
         G.unlockAllEquipmentWithPurchaseMoto = true;
         Run("tap Garage OnRight", "tap BuyItNow OnPurchaseMoto", "wait 1");
         Assert.Equal("car2_buy", SDKManager.PendingKey);
-        Assert.True(Shown("CarLock"));
+        Assert.True(InView("CarLock"));
         Assert.True(SDKManager.CompletePurchase());
-        Assert.False(Shown("CarLock"));
+        Assert.False(InView("CarLock"));
         Assert.All(G.paints.itemList.Concat(G.wheels.itemList), i => Assert.False(i.carlock.gameObject.activeSelf));
     }
 
@@ -120,9 +119,9 @@ public class GarageTests : GameTest
         Click(G.paints.itemList[1]);
         Run("tap Garage WheelClick");
         Assert.Null(GameObject.Find("Dialog(Clone)"));
-        Assert.True(Shown("Wheels") && !Shown("Paints"));
+        Assert.True(InView("Wheels") && !InView("Paints"));
         Run("tap Garage BoardClick");
-        Assert.True(Shown("Boards") && !Shown("Wheels"));
+        Assert.True(InView("Boards") && !InView("Wheels"));
         Assert.Equal(Color.white, Get<Image>("BoardButton").color);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Get<Image>("WheelButton").color);
         Run("tap BoardsItem OnClick");
@@ -136,8 +135,8 @@ public class GarageTests : GameTest
     [Fact]
     public void PlaySavesTheMotorcycleAndBackGoesToCover()
     {
-        Run("tap Garage OnRight", "tap Garage Play");
-        Assert.Equal("LevelSelect", Get<ChangeScene>("ChangeScene").sceneName);
+        Run("tap Garage OnRight", "tap Garage Play", "wait 2");
+        Assert.Equal("LevelSelect", Application.loadedLevelName);
         Load("Garage");
         Assert.Equal("Cruiser", Text("MotorName"));
         Run("tap Garage OnBack", "wait 2");

@@ -1,25 +1,11 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MissionTests : GameTest
 {
-    static GameDataEditor.GDEUserDataData User => Main.Sington().GetUserData();
-    static CarParkGameRule Rule => Get<CarParkGameRule>("GameRule");
-    static Transform Bike => Rule.userCar.transform;
     static Passager Rider => Rule.userCarDriverAnimator.currentPassager;
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool Shown(string name) => GameObject.Find(name) != null;
-    static string Text(string name) => Get<Text>(name).text;
     static Vector3 Scale(string name) => GameObject.Find(name).transform.localScale;
-
-    static CarParkGameRule Ride(int level = 1)
-    {
-        User.nowlevel = level;
-        Load("ingame");
-        Run("wait 1");
-        return Rule;
-    }
 
     // The motorcycle at a place, heading along z at a speed, as the player would ride there.
     static void Place(Vector3 at, string wait, float speed = 0)

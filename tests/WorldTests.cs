@@ -7,8 +7,6 @@ using Xunit;
 
 public class WorldTests : GameTest
 {
-    static Transform Bike => Get<CarParkGameRule>("GameRule").userCar.transform;
-    static void Ride() { Load("ingame"); Run("wait 1"); }
     static bool Near(Vector3 a, Vector3 b, float by = 0.3f) => (a - b).magnitude < by;
     static bool Is(Color a, Color b) => Near(new Vector3(a.r, a.g, a.b), new Vector3(b.r, b.g, b.b), 0.1f);
     static string Names(IEnumerable<Component> list) => string.Join(" ", list.Select(c => c.name));

@@ -83,8 +83,8 @@ public static partial class Scenes
         ui.blackmask = Add<Image>("BlackMask", canvas).gameObject;
         ui.skipButton = Press("Skip", canvas, rule.SkipThePasagerWalkAnimator);
         ui.controlButtonsRoot = Ui("ControlButtons", canvas);
-        Press("Pause", ui.controlButtonsRoot, rule.ShowPause);
-        Press("Camera", ui.controlButtonsRoot, rule.CameraNextChange);
+        Press("PauseButton", ui.controlButtonsRoot, rule.ShowPause);
+        Press("CameraButton", ui.controlButtonsRoot, rule.CameraNextChange);
         World(canvas);
     }
 

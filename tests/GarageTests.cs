@@ -67,6 +67,9 @@ public class GarageTests : GameTest
         Upgrade();
         Assert.Equal((0, 5), (Money, Car.nowLevel));
         Assert.False(InView("Upgrade") || G.speedLevelDot.enabled);
+        Money = 300;
+        Assert.Equal("no such button is shown: Garage OnClickUpdate\n", Run("wait 0.5", "tap Garage OnClickUpdate"));
+        Assert.Equal((300, 5), (Money, Car.nowLevel));
     }
 
     [Fact]
@@ -135,7 +138,9 @@ public class GarageTests : GameTest
     [Fact]
     public void PlaySavesTheMotorcycleAndBackGoesToCover()
     {
-        Run("tap Garage OnRight", "tap Garage Play", "wait 2");
+        Money = 2000;
+        Assert.StartsWith("no such button", Run("tap Garage OnRight", "tap Garage Play"));
+        Run("tap Garage BuyCar", "tap Dialog(Clone) OnYes", "wait 0.5", "tap Garage Play", "wait 2");
         Assert.Equal("LevelSelect", Application.loadedLevelName);
         Load("Garage");
         Assert.Equal("Cruiser", Text("MotorName"));

@@ -110,9 +110,10 @@ public class WorldTests : GameTest
         var light = Get<Light>("Disco");
         var lamp = Get<LampCull>("Lamp").light;
         Assert.False(lamp.enabled);
-        Run("tap Lamp OnBecameVisible");
+        Get<LampCull>("Lamp").SendMessage("OnBecameVisible");
         Assert.True(lamp.enabled);
-        Run("tap Lamp OnBecameInvisible", "wait 0.133");
+        Get<LampCull>("Lamp").SendMessage("OnBecameInvisible");
+        Run("wait 0.2");
         Assert.True(!lamp.enabled && Is(door.color, Color.red * 0.5f));
         Run("wait 0.6");
         Assert.True(Is(door.color, Color.yellow * 0.5f) && Is(pai.color, Color.white * 0.5f));
@@ -123,22 +124,23 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void LevelToolsFindPointsAndSplines()
+    public void EditorMenusListTheLevelsPointsAndTheRoads()
     {
-        Load("LevelTools");
+        Load("ingame");
         var map = Get<LevelMap>("LevelMap");
-        map.SearchChildrenTrashPointList();
-        Assert.Equal("A B", Names(map.motorMissionPointList));
-        map.GetPointList();
+        map.motorMissionPointList.Clear();
+        Run("menu LevelMap SearchChildrenTrashPointList");
         var all = map.motorMissionPointList;
-        Assert.Equal("A B B1 C", Names(all));
-        Assert.Equal("B B1", Names(map.GetAvailableMotorMissionPointList(all, all[0].transform, 40, 10)));
+        Assert.Equal("MissionPoint0 MissionPoint1 MissionPoint2 MissionPoint3", Names(all));
+        Run("menu LevelMap GetPointList");
+        Assert.Equal(4, all.Count);
+        Assert.Equal("MissionPoint1 MissionPoint2", Names(map.GetAvailableMotorMissionPointList(all, all[0].transform, 65, 10)));
         Assert.Null(map.GetAvailableMotorMissionPointList(null));
-        var selector = Get<CurvySplineSelector>("Selector");
-        selector.SearchChildrenSpline();
-        Assert.Equal("S1", Names(selector.childrenSpline));
-        var custom = Get<CurvySplineCustom>("S1");
+        Run("menu Road SearchChildrenSpline");
+        Assert.Equal("Road0 Road1", Names(Get<CurvySplineSelector>("Road").childrenSpline));
+        var custom = Get<CurvySplineCustom>("Road0");
+        custom.paintedPosition = new Vector3(-100, 0, 57);
         custom.CheckNearestPoint();
-        Assert.Equal((10f, 2f), (custom.nearstPoint.Position.x, custom.minDistance));
+        Assert.Equal(("CP1", 3f), (custom.nearstPoint.name, custom.minDistance));
     }
 }

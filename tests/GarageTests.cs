@@ -17,7 +17,6 @@ public class GarageTests : GameTest
     static int Money { get => Main.Sington().GetUserData().money; set => Main.Sington().GetUserData().money = value; }
     static string Keys(ItemListCtrl list) => string.Join(" ", list.itemList.Select(i => i.data.Key));
     static bool Selected(ItemBuyButton item) => item.selectedFrame[0].enabled;
-    static void Click(ItemBuyButton item) { item.SendMessage("OnClick"); Engine.Step(Program.Frame); }
 
     [Fact]
     public void BrowsingShowsEachMotorcycleAndStopsAtTheEnds()
@@ -102,7 +101,7 @@ public class GarageTests : GameTest
         SDKManager.CompleteRewardAd(paints[1]);
         Assert.Equal("paint2", Car.nowpaint.Key);
         Assert.True(Selected(paints[1]) && !Selected(paints[0]) && !paints[1].carlock.gameObject.activeSelf);
-        Click(paints[0]);
+        Run("tap PaintsItem(Clone)#1 OnClick");
         Assert.Equal("paint1", Car.nowpaint.Key);
         Assert.True(Selected(paints[0]) && !Selected(paints[1]));
 
@@ -111,7 +110,7 @@ public class GarageTests : GameTest
         Assert.Equal("paint1 paint2 paint3 wheel1 wheel3", Keys(G.paints) + " " + Keys(G.wheels));
         SDKManager.CompleteRewardAd(wheels[1]);
         Assert.True(Car.nowwheel.Key == "wheel3" && Selected(wheels[1]));
-        Click(wheels[0]);
+        Run("tap Garage WheelClick", "tap WheelsItem(Clone)#1 OnClick");
         Assert.Equal("wheel1", Car.nowwheel.Key);
         Assert.Empty(Engine.Errors);
     }
@@ -119,7 +118,7 @@ public class GarageTests : GameTest
     [Fact]
     public void TabsSwitchBannersAndBoardsChangeTheBoard()
     {
-        Click(G.paints.itemList[1]);
+        Run("tap PaintsItem(Clone)#2 OnClick");
         Run("tap Garage WheelClick");
         Assert.Null(GameObject.Find("Dialog(Clone)"));
         Assert.True(InView("Wheels") && !InView("Paints"));
@@ -129,7 +128,7 @@ public class GarageTests : GameTest
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Get<Image>("WheelButton").color);
         Run("tap BoardsItem OnClick");
         Assert.Equal("WheelUpdate", MasterAudio.Played.Last());
-        Run("tap Garage ShakeBoatUnlockButtons", "wait 0.2");
+        Assert.Equal("", Run("tap Garage OnRight", "wait 0.5", "tap Garage ShakeBoatUnlockButtons", "wait 0.2"));
         Assert.NotEqual(Vector3.one, Get<Button>("BuyItNow").transform.localScale);
         Run("wait 1");
         Assert.Equal(Vector3.one, Get<Button>("CoinUnlock").transform.localScale);

@@ -48,7 +48,7 @@ public class LevelTests : GameTest
         Run("wait 1");
         Assert.True(rule.userCar.canControl);
         Assert.Equal(Vector3.one, GameObject.Find("ControlButtons").transform.localScale);
-        Run("wait 2");
+        Assert.StartsWith("no such button", Run("tap GameRule SkipThePasagerWalkAnimator", "wait 2"));
         Assert.True((rule.followCamera.transform.position - rule.followCamera.target.position - new Vector3(-5, 2, 0)).magnitude < 0.5f);
         Assert.Empty(Engine.Errors);
     }

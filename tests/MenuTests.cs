@@ -45,6 +45,7 @@ public class MenuTests : GameTest
         Assert.Contains("cash1Coins: 2000\ncash1Price: $0.99\ncash2Coins: 10000\ncash2Price: $2.99\n", Run("show"));
         Run("tap cash1 ClickBuy", "wait 1");
         Assert.Equal("cash1", SDKManager.PendingKey);
+        Assert.StartsWith("no such button", Run("tap cash1 BuySucceeded"));
         Assert.Equal("1000", CoinsText);
         Assert.True(SDKManager.CompletePurchase());
         Run("key Escape", "tap ExitGame No", "tap cash2 ClickBuy");

@@ -16,7 +16,9 @@ namespace UnityEngine.Events
 
         protected void Call(params object[] arguments)
         {
-            foreach (var (call, given) in calls.ToArray()) call.DynamicInvoke(given ?? arguments);
+            foreach (var (call, given) in calls.ToArray())
+                try { call.DynamicInvoke(given ?? arguments); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         /// <summary>Instantiate's copy: calls to objects in the copied hierarchy go to the copies.</summary>

@@ -69,6 +69,7 @@ public class Cover : MonoBehaviour
 	public void OnCloseSetting()
 	{
 		UITween.HideTween("Setting");
+		isSettingOpen = false;
 	}
 
 	public void OnHelp ()

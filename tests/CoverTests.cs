@@ -34,6 +34,13 @@ public class CoverTests : GameTest
     }
 
     [Fact]
+    public void SettingOpensAgainAfterClose()
+    {
+        Run("tap Cover OnSetting", "wait 0.5", "tap Cover OnCloseSetting", "wait 0.5", "tap Cover OnSetting", "wait 0.5");
+        Assert.True(Get<UITween>("Settings").isShow);
+    }
+
+    [Fact]
     public void HelpGoesToHelp()
     {
         Run("tap Cover OnHelp", "wait 2");

@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
         static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static float fixedTime;
+        static Dictionary<FieldInfo, object> firstStatics;
 
         /// <summary>Exceptions thrown by the scripts, and errors they logged, since the last fresh start.</summary>
         public static List<string> Errors = new List<string>();
@@ -33,7 +34,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => Input.down.Add(key);
         public static void SetAxis(string name, float value) => Input.axes[name] = value;
 
-        /// <summary>Fresh start: no objects, kept objects, invokes or prefs; time at zero, timeScale 1.</summary>
+        /// <summary>Fresh start: no objects, kept objects, invokes or prefs; time at zero, timeScale 1; the scripts' statics as at first.</summary>
         public static void Reset()
         {
             foreach (GameObject g in all.Concat(assets.Values)) g.components.ForEach(c => c.destroyed = g.destroyed = true);
@@ -44,6 +45,11 @@ namespace UnityEngine
             Time.timeScale = 1;
             Application.loadedLevelName = "";
             PlayerPrefs.DeleteAll();
+            // A fresh start of the game: the scripts' static fields (global namespace) take their first values again.
+            firstStatics ??= typeof(Engine).Assembly.GetTypes().Where(t => t.Namespace == null && !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsInitOnly && !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
+            foreach (var f in firstStatics) f.Key.SetValue(null, f.Value);
         }
 
         /// <summary>One frame of the given unscaled length: Starts, fixed steps with physics, Updates, due Invokes,

@@ -10,7 +10,7 @@ public class LoadAD : MonoBehaviour {
 	}
 
 		/// <summary>
-		/// Matches the scene we came from against the list; a match currently does nothing.
+		/// Matches the scene we came from against the list; a match shows an interstitial ad.
 		/// </summary>
 		void LoadAd()
 	{
@@ -18,6 +18,7 @@ public class LoadAD : MonoBehaviour {
 		{
 			if(ChangeScene.lastSceneName == loadAdSceneNames[i])
 			{
+				Loading.ShowInterstitialAds();
 			}
 		}
 	}

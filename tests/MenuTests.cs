@@ -26,16 +26,18 @@ public class MenuTests : GameTest
     public void CoinsFollowTheMoneyAndOpenTheShopWithoutTheirAddButton()
     {
         Main.Sington().GetUserData().money = 250;
+        Load("Garage");
         Run("wait 0.5");
         Assert.Equal("250", CoinsText);
         Assert.True(Get<Button>("CoinsAdd").enabled);
-        Run("tap Coins OnShop", "wait 1.5");
+        Run("tap Coins OnShop", "wait 2");
         Assert.Equal("Shop", Application.loadedLevelName);
-        Assert.Equal("Cover", ChangeScene.lastSceneName);
+        Assert.Equal("Garage", ChangeScene.lastSceneName);
         Assert.False(Get<Button>("CoinsAdd").enabled);
         Assert.Equal("CoinsBgNoAdd", Get<Image>("CoinsBg").sprite.name);
         Assert.Equal("250", CoinsText);
-        Assert.Empty(Engine.Errors); // LoadAD matched the scene left against its list
+        Assert.Equal(1, SDKManager.InterstitialsShown); // LoadAD: the scene left is in its list
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

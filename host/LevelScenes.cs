@@ -97,12 +97,12 @@ public static partial class Scenes
         bike.AddComponent<MiniMapPoint>().type = MiniMapPoint.MiniPointType.Player;
         MotorDriverAnimator driver = bike.AddComponent<MotorDriverAnimator>();
         driver.passagerTargetTransform = Point("PassagerSeat", bike.transform, new Vector3(0, 1, -0.5f));
-        // Right side [0], left [1]; getting on walks from the side to the seat, getting off the other way.
+        // Left side [0], right [1]; getting on walks from the side to the seat, getting off the other way.
         driver.passagerGetOnPath = new Transform[2];
         driver.passagerGetOffPath = new Transform[2];
         for (int i = 0; i < 2; i++)
         {
-            float side = 1 - 2 * i;
+            float side = 2 * i - 1;
             Transform on = driver.passagerGetOnPath[i] = Obj("GetOnPath" + i, bike.transform).transform;
             Transform off = driver.passagerGetOffPath[i] = Obj("GetOffPath" + i, bike.transform).transform;
             Point("Point0", on, new Vector3(2 * side, 0, -0.5f));

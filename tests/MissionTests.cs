@@ -71,7 +71,8 @@ public class MissionTests : GameTest
         Assert.False(rule.userCar.canControl || Shown("Skip"));
         Run("wait 0.5");
         Assert.True(Shown("Skip"));
-        Run("wait 5");
+        for (int i = 0; i < 50; i++, Run("wait 0.1")) // it walks on from its own side, not through the motorcycle
+            Assert.True(Bike.InverseTransformPoint(passager.position).x > -0.01f);
         Assert.Same(rule.userCarDriverAnimator.passagerTargetTransform, passager.parent);
         Assert.True(rule.userCar.canControl && !Shown("Skip") && !area && Shown("Tip1-2(Clone)"));
         Assert.Equal("Camera1", rule.followCamera.cameraName);

@@ -1,10 +1,12 @@
 // Stand-in for the motorcycle controller asset (outside code): a plain rider model. While canControl it takes the
-// rider's Horizontal and Vertical axes; it drives the motorcycle through its Rigidbody's velocity and heading.
+// rider's Horizontal and Vertical axes; control off drops them and brakes, till the game's own UpdateInputs. It drives
+// the motorcycle through its Rigidbody's velocity and heading.
 using UnityEngine;
 
 public class RMCRealisticMotorcycleController : MonoBehaviour
 {
-    public bool canControl = true;
+    bool control = true;
+    public bool canControl { get => control; set { if (!value) UpdateInputs(0, 0, true); control = value; } }
     public bool controlByOther;
     public float maxSpeed = 120;
     public float acceleration = 8;

@@ -48,7 +48,7 @@ public class MissionTests : GameTest
         var area = Find<ParkingGetOnArea>().GetComponent<ParkArea>();
         Place(area.transform.position, "1");
         Assert.Equal(0.5f, Get<ParkInfo>("ParkInfo(Clone)").bar.fillAmount, 1);
-        foreach (var (x, z, speed) in new[] { (1.8f, 0f, 0f), (0, 1.9f, 0), (0, 0, 0.5f), (0, 20, 0) })
+        foreach (var (x, z, speed) in new[] { (1.8f, 0f, 0f), (0, 1.9f, 0), (0, 0, 4f), (0, 20, 0) })
         {
             Place(area.transform.position + new Vector3(x, 0, z), "0.2", speed);
             Assert.Equal(0, area.progress);

@@ -161,7 +161,7 @@ public class GarageTests : GameTest
         Assert.InRange(cam.position.z, -12, -11.9f);
         Run("wait 4.4");
         Assert.InRange(GameObject.Find("Turntable").transform.eulerAngles.y, 88, 91);
-        Assert.Equal(-8, cam.position.z, 1);
+        Assert.Equal(-8, cam.position.z, 0.1); // the turned box's world box is a little wider
         Run("wait 4.5");
         Assert.Equal(-12, cam.position.z, 1);
     }

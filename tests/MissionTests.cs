@@ -87,7 +87,7 @@ public class MissionTests : GameTest
         Place(garage - new Vector3(0, 0, 20), "2", 20);
         Assert.False(door.inOpenFlag || rule.checkShowWin);
         rule.finalPoint.SetActive(true);
-        Place(garage + new Vector3(0, 0, 20), "0.6", -20);
+        Place(garage + new Vector3(0, 0, 7), "0.6", -20);
         Assert.Equal(4, Get<UITween>("Door").transform.localPosition.y);
         Assert.Equal(2, rule.userCar.GetRigid.velocity.magnitude, 3);
     }

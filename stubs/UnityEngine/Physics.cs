@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): plain physics. A Collider is a box (center, size in world units) on its
-// object; a Rigidbody that is not kinematic moves by its velocity, slowed by its drag; triggers and collisions send
-// their messages; raycasts hit the solid boxes.
+// object, turned with it (the world box holding it); a Rigidbody that is not kinematic moves by its velocity, slowed
+// by its drag; triggers and collisions send their messages; raycasts hit the solid boxes.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,8 +20,19 @@ namespace UnityEngine
                 return null;
             }
         }
-        internal Vector3 Min => transform.position + transform.rotation * center - size / 2;
-        internal Vector3 Max => transform.position + transform.rotation * center + size / 2;
+        internal Vector3 Min => transform.position + transform.rotation * center - Extent;
+        internal Vector3 Max => transform.position + transform.rotation * center + Extent;
+        // Half the size of the world box that holds the box turned with its object.
+        Vector3 Extent
+        {
+            get
+            {
+                Quaternion r = transform.rotation;
+                Vector3 x = r * new Vector3(size.x / 2, 0, 0), y = r * new Vector3(0, size.y / 2, 0), z = r * new Vector3(0, 0, size.z / 2);
+                return new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x), Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y),
+                    Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
+            }
+        }
     }
 
     public class Rigidbody : Component

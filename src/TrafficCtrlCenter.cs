@@ -23,7 +23,7 @@ public class TrafficCtrlCenter : MonoBehaviour
         }
         foreach (AICar car in cars)
         {
-            bool far = Vector3.Distance(car.isGhost ? car.NowPosition() : car.transform.position, playerTarget.position) > ghostDistance;
+            bool far = Vector3.Distance(car.NowPosition(), playerTarget.position) > ghostDistance;
             if (far != car.isGhost)
             {
                 car.SetGhost(far);

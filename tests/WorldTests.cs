@@ -46,6 +46,18 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void ACarLeftBehindTurnsGhostOnceAndKeepsItsPace()
+    {
+        Ride();
+        AICar car = Get<AICar>("AICar0");
+        Run("wait 6");
+        Bike.position = new Vector3(-60, 0, 0); // on its road, 58 m ahead of it
+        Bike.forward = Vector3.back;
+        Run("axis Vertical 1", "wait 1", "axis Vertical 0", "wait 9");
+        Assert.True(car.isGhost && car.nowDistance < 45); // 3 m/s, with no hop on at each turn
+    }
+
+    [Fact]
     public void MiniMapPinsIconsUnderThePlayer()
     {
         Ride();

@@ -22,7 +22,7 @@ public static partial class Scenes
             return exit.gameObject;
         });
         RegisterLevel();
-        Engine.RegisterScene("InitCity", () => Obj("InitCity"));
+        Engine.RegisterScene("InitCity", () => Object.DontDestroyOnLoad(Obj("InitCity"))); // added once for the whole game
         Engine.RegisterScene("LevelTools", LevelTools);
     }
 

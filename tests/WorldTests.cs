@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -109,10 +108,8 @@ public class WorldTests : GameTest
     [Fact]
     public void CityCheckAddsInitCityOnce()
     {
-        typeof(CitySceneCheck).GetField("hasInitScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Load("ingame");
-        new GameObject().AddComponent<CitySceneCheck>();
-        Run("wait 0.1");
+        Ride();
+        Run("tap GameRule ShowPause", "tap GameRule OnReset", "wait 1.5"); // the game scene again
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "InitCity");
     }
 

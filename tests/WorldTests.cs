@@ -120,10 +120,9 @@ public class WorldTests : GameTest
         Material door = Get<Renderer>("ColorDoor").material, pai = Get<Renderer>("Pai").material;
         var light = Get<Light>("Disco");
         var lamp = Get<LampCull>("Lamp").light;
-        Assert.False(lamp.enabled);
-        Run("tap Lamp OnBecameVisible");
-        Assert.True(lamp.enabled);
-        Run("tap Lamp OnBecameInvisible", "wait 0.133");
+        Assert.True(lamp.enabled); // its renderer is shown
+        Get<Renderer>("Lamp").enabled = false;
+        Run("wait 0.2");
         Assert.True(!lamp.enabled && Is(door.color, Color.red * 0.5f));
         Run("wait 0.6");
         Assert.True(Is(door.color, Color.yellow * 0.5f) && Is(pai.color, Color.white * 0.5f));

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the plain components (rendering, light, animation, camera), sprites,
-// gizmos and PlayerPrefs. Nothing is drawn; each keeps the state it is given.
+// gizmos and PlayerPrefs. Nothing is drawn; each keeps the state it is given; a renderer is seen while shown.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -26,6 +26,15 @@ namespace UnityEngine
                 return sharedMaterial;
             }
             set => sharedMaterial = value;
+        }
+
+        bool seen;
+        // Nothing is culled: after a frame's LateUpdates a renderer is seen while shown (enabled, its object active).
+        internal void Render()
+        {
+            if (seen == isActiveAndEnabled) return;
+            seen = !seen;
+            gameObject.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
         }
     }
 

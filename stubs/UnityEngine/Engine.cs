@@ -53,7 +53,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame of the given unscaled length: Starts, fixed steps with physics, Updates, due Invokes,
-        /// LateUpdates, then the end of the frame (destroys and scene loads).</summary>
+        /// LateUpdates, renderers becoming (in)visible, then the end of the frame (destroys and scene loads).</summary>
         public static void Step(float seconds)
         {
             Time.unscaledDeltaTime = seconds;
@@ -81,6 +81,7 @@ namespace UnityEngine
             }
             invokes.RemoveAll(i => !i.target);
             Broadcast("LateUpdate");
+            foreach (Renderer r in Live().SelectMany(g => g.components).OfType<Renderer>().ToList()) r.Render();
             Input.down.Clear();
             EndOfFrame();
         }

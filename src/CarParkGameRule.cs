@@ -656,7 +656,9 @@ public class CarParkGameRule : MonoBehaviour {
 
         }
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+        {
         Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        }
         uiCtrl.SetWinInfo(getMoney, nowGoods * passagerGetOffAward, "x" + getExtraStars + "    x" + Main.Sington().GetNowLevelData(this.level).money, "x" + nowGoods + "    x" + passagerGetOffAward);
         Main.Sington().GetUserData().money += (getMoney + nowGoods * passagerGetOffAward);
         

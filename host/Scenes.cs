@@ -27,7 +27,7 @@ public static partial class Scenes
             return exit.gameObject;
         });
         RegisterLevel();
-        Engine.RegisterScene("InitCity", () => Obj("InitCity"));
+        Engine.RegisterScene("InitCity", () => Object.DontDestroyOnLoad(Obj("InitCity"))); // added once for the whole game
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -32,6 +32,8 @@ public class CoverTests : GameTest
         Assert.Equal(Vector3.one, GameObject.Find("Settings").transform.localScale);
         Run("tap Cover OnSetting", "wait 0.5");
         Assert.False(Get<UITween>("Settings").isShow);
+        Run("tap Cover OnSetting", "wait 0.5", "tap Cover OnCloseSetting", "wait 0.5", "tap Cover OnSetting", "wait 0.5");
+        Assert.True(Get<UITween>("Settings").isShow);
     }
 
     [Fact]

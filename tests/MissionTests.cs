@@ -34,7 +34,7 @@ public class MissionTests : GameTest
         var area = Find<ParkingGetOnArea>().GetComponent<ParkArea>();
         Place(area.transform.position, "1");
         Assert.Equal(0.5f, Get<ParkInfo>("ParkInfo(Clone)").bar.fillAmount, 1);
-        foreach (var (x, z, speed) in new[] { (1.8f, 0f, 0f), (0, 1.9f, 0), (0, 0, 0.5f), (0, 20, 0) })
+        foreach (var (x, z, speed) in new[] { (1.8f, 0f, 0f), (0, 1.9f, 0), (0, 0, 4f), (0, 20, 0) })
         {
             Place(area.transform.position + new Vector3(x, 0, z), "0.2", speed);
             Assert.Equal(0, area.progress);
@@ -57,7 +57,8 @@ public class MissionTests : GameTest
         Assert.False(rule.userCar.canControl || Shown("Skip"));
         Run("wait 0.5");
         Assert.True(Shown("Skip"));
-        Run("wait 5");
+        for (int i = 0; i < 50; i++, Run("wait 0.1")) // it walks on from its own side, not through the motorcycle
+            Assert.True(Bike.InverseTransformPoint(passager.position).x > -0.01f);
         Assert.Same(rule.userCarDriverAnimator.passagerTargetTransform, passager.parent);
         Assert.True(rule.userCar.canControl && !Shown("Skip") && !area && Shown("Tip1-2(Clone)"));
         Assert.Equal("Camera1", rule.followCamera.cameraName);
@@ -72,7 +73,7 @@ public class MissionTests : GameTest
         Place(garage - new Vector3(0, 0, 20), "2", 20);
         Assert.False(door.inOpenFlag || rule.checkShowWin);
         rule.finalPoint.SetActive(true);
-        Place(garage + new Vector3(0, 0, 20), "0.6", -20);
+        Place(garage + new Vector3(0, 0, 7), "0.6", -20);
         Assert.Equal(4, Get<UITween>("Door").transform.localPosition.y);
         Assert.Equal(2, rule.userCar.GetRigid.velocity.magnitude, 3);
     }

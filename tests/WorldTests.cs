@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,6 +40,18 @@ public class WorldTests : GameTest
         Run("wait 6");
         Assert.False(other.isRun);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ACarLeftBehindTurnsGhostOnceAndKeepsItsPace()
+    {
+        Ride();
+        AICar car = Get<AICar>("AICar0");
+        Run("wait 6");
+        Bike.position = new Vector3(-60, 0, 0); // on its road, 58 m ahead of it
+        Bike.forward = -Vector3.forward;
+        Run("axis Vertical 1", "wait 1", "axis Vertical 0", "wait 9");
+        Assert.True(car.isGhost && car.nowDistance < 45); // 3 m/s, with no hop on at each turn
     }
 
     [Fact]
@@ -95,10 +106,8 @@ public class WorldTests : GameTest
     [Fact]
     public void CityCheckAddsInitCityOnce()
     {
-        typeof(CitySceneCheck).GetField("hasInitScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Load("ingame");
-        new GameObject().AddComponent<CitySceneCheck>();
-        Run("wait 0.1");
+        Ride();
+        Run("tap GameRule ShowPause", "tap GameRule OnReset", "wait 1.5"); // the game scene again
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "InitCity");
     }
 
@@ -109,10 +118,8 @@ public class WorldTests : GameTest
         Material door = Get<Renderer>("ColorDoor").material, pai = Get<Renderer>("Pai").material;
         var light = Get<Light>("Disco");
         var lamp = Get<LampCull>("Lamp").light;
-        Assert.False(lamp.enabled);
-        Get<LampCull>("Lamp").SendMessage("OnBecameVisible");
-        Assert.True(lamp.enabled);
-        Get<LampCull>("Lamp").SendMessage("OnBecameInvisible");
+        Assert.True(lamp.enabled); // its renderer is shown
+        Get<Renderer>("Lamp").enabled = false;
         Run("wait 0.2");
         Assert.True(!lamp.enabled && Is(door.color, Color.red * 0.5f));
         Run("wait 0.6");

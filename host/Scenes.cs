@@ -92,10 +92,9 @@ public static partial class Scenes
         Press("Setting", title, cover.OnSetting);
         Press("Help", title, cover.OnHelp);
         Press("Play", title, cover.OnPlayer);
-        Transform settings = Panel("Settings", canvas, "Setting").transform;
-        UnityEventTools.AddPersistentListener((cover.music = Add<Toggle>("Music", settings)).onValueChanged, cover.OnMusic);
-        UnityEventTools.AddPersistentListener((cover.sound = Add<Toggle>("Sound", settings)).onValueChanged, cover.OnSound);
-        Press("Close", settings, cover.OnCloseSetting);
+        UnityEventTools.AddPersistentListener((cover.music = Add<Toggle>("Music", title)).onValueChanged, cover.OnMusic);
+        UnityEventTools.AddPersistentListener((cover.sound = Add<Toggle>("Sound", title)).onValueChanged, cover.OnSound);
+        Press("Close", Panel("Settings", canvas, "Setting").transform, cover.OnCloseSetting);
         CoinsDisplay(canvas);
     }
 

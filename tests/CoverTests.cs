@@ -8,18 +8,18 @@ public class CoverTests : GameTest
     public void StartShowsCoverWithTheCoinsOfTheData()
     {
         Assert.Equal("scene Cover\nCoinsText: 1000\nSetting: tap Cover OnSetting\nHelp: tap Cover OnHelp\nPlay: tap Cover OnPlayer\n"
-            + "CoinsAdd: tap Coins OnShop\n", Run("show"));
+            + "Music: tap Cover OnMusic false\nSound: tap Cover OnSound false\nCoinsAdd: tap Coins OnShop\n", Run("show"));
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void SoundAndMusicOffAreKept()
     {
-        Run("tap Cover OnSetting", "tap Cover OnSound false", "tap Cover OnMusic false");
+        Run("tap Cover OnSound false", "tap Cover OnMusic false");
         Load("Cover");
         Assert.False(Get<Toggle>("Sound").isOn);
         Assert.False(Get<Toggle>("Music").isOn);
-        Run("tap Cover OnSetting", "tap Cover OnSound true");
+        Run("tap Cover OnSound true");
         Load("Cover");
         Assert.True(Get<Toggle>("Sound").isOn);
     }

@@ -1,7 +1,6 @@
 // The Garage scene: browse, buy, upgrade, paints, wheels and boards, daily bonus and the turntable.
 using UnityEditor.Events;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -47,9 +46,9 @@ public static partial class Scenes
         GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom("board1", out board.data);
         board.carlock.gameObject.SetActive(false);
         g.borads.copyobj = null;
-        UnityAction[] tabs = { g.PaintClick, g.WheelClick, g.BoardClick };
-        string[] tabNames = { "PaintButton", "WheelButton", "BoardButton" };
-        for (int i = 0; i < 3; i++) Press(tabNames[i], canvas, tabs[i]).gameObject.AddComponent<Image>();
+        Press("PaintButton", canvas, g.PaintClick).gameObject.AddComponent<Image>();
+        Press("WheelButton", canvas, g.WheelClick).gameObject.AddComponent<Image>();
+        Press("BoardButton", canvas, g.BoardClick).gameObject.AddComponent<Image>();
         Press("Back", canvas, g.OnBack);
         g.daily = Ui("Daily", canvas).gameObject;
         Press("Get", g.daily.transform, g.daily.AddComponent<DailyBonusCtrl>().OnGet);

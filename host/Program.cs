@@ -68,9 +68,15 @@ public static class Program
                 Wait(float.Parse(w[1], inv));
                 return "";
             case "show":
+                // Each button's tap line; where earlier buttons have the same line, #k picks this one.
+                var rows = Pressable().SelectMany(s => Engine.Calls(Event(s)).Select(c => (s, c.target.name,
+                    rest: " " + c.method + (c.argument is int ? " " + c.argument : s is Toggle t ? (t.isOn ? " false" : " true") : "")))).Distinct().ToList();
                 return "scene " + Application.loadedLevelName + "\n" + string.Concat(UnityEngine.Object.FindObjectsOfType<Text>()
-                    .Where(Shown).Select(t => t.name + ": " + t.text + "\n")) + string.Concat(Pressable().SelectMany(s => Engine.Calls(Event(s))
-                    .Select(c => s.name + ": tap " + c.target.name + " " + c.method + (c.argument is int ? " " + c.argument : s is Toggle t ? (t.isOn ? " false" : " true") : "") + "\n")));
+                    .Where(Shown).Select(t => t.name + ": " + t.text + "\n")) + string.Concat(rows.Select((r, i) =>
+                    {
+                        int k = rows.Take(i).Count(o => o.name == r.name && o.rest == r.rest) + 1;
+                        return r.s.name + ": tap " + r.name + (k > 1 ? "#" + k : "") + r.rest + "\n";
+                    }));
             default:
                 return Help + "\n";
         }
@@ -86,13 +92,13 @@ public static class Program
 
     static UnityEngine.Events.UnityEventBase Event(Selectable s) => s is Toggle t ? t.onValueChanged : ((Button)s).onClick;
 
-    /// <summary>The buttons and toggles a tap reaches: shown, interactable, and not under one drawn after them.</summary>
+    /// <summary>The buttons and toggles a tap reaches: shown, and not under one drawn after them.</summary>
     static List<Selectable> Pressable()
     {
         var shown = new List<Selectable>();
         void Walk(Transform t)
         {
-            if (t.GetComponent<Selectable>() is Selectable s && (s is Button || s is Toggle) && s.interactable && Shown(s)) shown.Add(s);
+            if (t.GetComponent<Selectable>() is Selectable s && (s is Button || s is Toggle) && Shown(s)) shown.Add(s);
             for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i));
         }
         foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Walk(root);

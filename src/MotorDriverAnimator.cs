@@ -3,7 +3,7 @@ using UnityEngine;
 public class MotorDriverAnimator : MonoBehaviour
 {
     public Passager currentPassager;
-    // [0] right side, [1] left side; each path's children are the points of the walk.
+    // [0] left side, [1] right side; each path's children are the points of the walk.
     public Transform[] passagerGetOnPath;
     public Transform[] passagerGetOffPath;
     public Transform passagerTargetTransform;

@@ -8,6 +8,8 @@ public class TrafficCtrlCenter : MonoBehaviour
 {
     public Transform playerTarget;
     const float ghostDistance = 60;
+    // A car coming back is placed two 3 m steps on along its road: a real car turns ghost only beyond this much more.
+    const float returnMargin = 10;
     AICar[] cars;
 
     void Start()
@@ -23,7 +25,7 @@ public class TrafficCtrlCenter : MonoBehaviour
         }
         foreach (AICar car in cars)
         {
-            bool far = Vector3.Distance(car.NowPosition(), playerTarget.position) > ghostDistance;
+            bool far = Vector3.Distance(car.NowPosition(), playerTarget.position) > ghostDistance + (car.isGhost ? 0 : returnMargin);
             if (far != car.isGhost)
             {
                 car.SetGhost(far);

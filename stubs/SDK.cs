@@ -21,6 +21,9 @@ public class SDKManager
     public static int InterstitialsShown;
     public static SDKComponent PendingBuyer;
     public static string PendingKey;
+    public static SDKComponent Watcher;
+    // Test-only: no rewarded ad is ready unless a test says so.
+    public static bool RewardAdReady;
 
     public static SDKManager Instance() => instance;
 
@@ -48,9 +51,13 @@ public class SDKManager
         Debug.Log("SDK: purchase of " + key + " started");
     }
 
-    public bool IsRewardAdReady() => false;
+    public bool IsRewardAdReady() => RewardAdReady;
 
-    public void WatchRewardAd(SDKComponent watcher) => Debug.Log("SDK: rewarded ad requested");
+    public void WatchRewardAd(SDKComponent watcher)
+    {
+        Watcher = watcher;
+        Debug.Log("SDK: rewarded ad requested");
+    }
 
     // Test-only: the store pays the pending purchase; false when none is pending or its buyer is gone.
     public static bool CompletePurchase()
@@ -63,17 +70,18 @@ public class SDKManager
         return true;
     }
 
-    // Test-only: a rewarded ad finished for c.
-    public static void CompleteRewardAd(SDKComponent c) => c.OnRewardAdCompleted();
-
-    // Test-only: forgets the in-memory state.
-    public static void ResetState()
+    // Test-only: the rewarded ad being watched finishes; false when none is.
+    public static bool CompleteRewardAd()
     {
-        InterstitialsShown = 0;
-        PendingBuyer = null;
-        PendingKey = null;
-        RatemeLevelHandler.Levels.Clear();
+        SDKComponent w = Watcher;
+        Watcher = null;
+        if (w == null) return false;
+        w.OnRewardAdCompleted();
+        return true;
     }
+
+    // Test-only: forgets the rate-me list (Engine.Reset puts the other fields back).
+    public static void ResetState() => RatemeLevelHandler.Levels.Clear();
 }
 
 public class MoreGameButton : MonoBehaviour

@@ -96,9 +96,15 @@ public class GarageTests : GameTest
     {
         var paints = G.paints.itemList;
         Assert.Equal("200", paints[1].needmoney.text);
-        Run("tap PaintsItem(Clone)#2 OnClick"); // the second row, as the player taps it
+        Assert.Contains("PaintsItem(Clone): tap PaintsItem(Clone)#2 OnClick", Run("show")); // the second row's line
+        Run("tap PaintsItem(Clone)#2 OnClick");
         Assert.Equal(InfoWindowsCtrl.notAdCheckInternet, Text("Info"));
-        SDKManager.CompleteRewardAd(paints[1]);
+        Assert.False(SDKManager.CompleteRewardAd()); // no ad was asked for
+        Run("tap Dialog(Clone) OnYes");
+        SDKManager.RewardAdReady = true;
+        Run("tap PaintsItem(Clone)#2 OnClick");
+        Assert.Equal("paint1", Car.nowpaint.Key);
+        Assert.True(SDKManager.CompleteRewardAd());
         Assert.Equal("paint2", Car.nowpaint.Key);
         Assert.True(Selected(paints[1]) && !Selected(paints[0]) && !paints[1].carlock.gameObject.activeSelf);
         Run("tap PaintsItem(Clone)#1 OnClick");
@@ -108,9 +114,10 @@ public class GarageTests : GameTest
         Run("tap Garage OnRight");
         var wheels = G.wheels.itemList;
         Assert.Equal("paint1 paint2 paint3 wheel1 wheel3", Keys(G.paints) + " " + Keys(G.wheels));
-        SDKManager.CompleteRewardAd(wheels[1]);
+        Run("tap Garage WheelClick", "tap WheelsItem(Clone)#2 OnClick");
+        Assert.True(SDKManager.CompleteRewardAd());
         Assert.True(Car.nowwheel.Key == "wheel3" && Selected(wheels[1]));
-        Run("tap Garage WheelClick", "tap WheelsItem(Clone)#1 OnClick");
+        Run("tap WheelsItem(Clone)#1 OnClick");
         Assert.Equal("wheel1", Car.nowwheel.Key);
         Assert.Empty(Engine.Errors);
     }

@@ -57,8 +57,10 @@ public class LevelTests : GameTest
     public void RidingShowsTheSpeedAndTheTimeOnTheHud()
     {
         CarParkGameRule rule = Ride();
+        Vector3 start = Bike.position;
         Run("axis Vertical 1", "wait 2.5");
         Assert.Equal(((int)rule.userCar.Speed).ToString(), Text("Speed"));
+        Assert.InRange((Bike.position - start).magnitude, 24, 26); // 8 m/s² for 2.5 s
         Assert.Equal("02:56", Text("Time"));
     }
 

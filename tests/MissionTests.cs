@@ -75,14 +75,16 @@ public class MissionTests : GameTest
         rule.finalPoint.SetActive(true);
         Place(garage + new Vector3(0, 0, 7), "0.6", -20);
         Assert.Equal(4, Get<UITween>("Door").transform.localPosition.y);
-        Assert.Equal(2, rule.userCar.GetRigid.velocity.magnitude, 3);
+        Assert.InRange(rule.userCar.GetRigid.velocity.magnitude, 0.8f, 2); // capped to 2, then rolling out
     }
 
     [Fact]
     public void ALevelIsRiddenFromItsStartToTheWinPanel()
     {
         var rule = Ride();
-        PickUp();
+        // Braked past a stop and let go, the motorcycle rolls out to rest and parks.
+        Place(Find<ParkingGetOnArea>().transform.position, "0", 3);
+        Run("axis Vertical -1", "wait 0.4", "axis Vertical 0", "wait 7.6");
         var passager = Rider;
         var target = Find<ParkingGetOffArea>().passagerTargetTransform.position;
         DropOff();

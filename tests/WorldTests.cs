@@ -43,15 +43,35 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void ACarLeftBehindTurnsGhostOnceAndKeepsItsPace()
+    public void ACarAheadIsMetAndACarLeftBehindTurnsGhostOnce()
     {
         Ride();
         AICar car = Get<AICar>("AICar0");
-        Run("wait 6");
-        Bike.position = new Vector3(-60, 0, 0); // on its road, 58 m ahead of it
-        Bike.forward = -Vector3.forward;
-        Run("axis Vertical 1", "wait 1", "axis Vertical 0", "wait 9");
-        Assert.True(car.isGhost && car.nowDistance < 45); // 3 m/s, with no hop on at each turn
+        Run("wait 27"); // a ghost on the loop's bottom road, driving west
+        int turns = 0;
+        float nearest = 100;
+        void Watch(float seconds)
+        {
+            for (bool ghost = car.isGhost; seconds > 0; seconds -= Program.Frame, ghost = car.isGhost)
+            {
+                Engine.Step(Program.Frame);
+                if (car.isGhost != ghost) turns++;
+                if (!car.isGhost) nearest = Mathf.Min(nearest, Vector3.Distance(car.transform.position, Bike.position));
+            }
+        }
+        Bike.position = Vector3.zero; // 61 m behind it
+        Bike.forward = -Vector3.right;
+        Run("axis Vertical 0.25");
+        Watch(9.4f);
+        Assert.True(nearest < 10 && turns == 1); // met, short of hitting it
+        Bike.forward = Vector3.right;
+        Rule.userCar.GetRigid.velocity = Vector3.zero;
+        Run("axis Vertical 1");
+        Watch(5);
+        float d = car.nowDistance;
+        Watch(2);
+        Assert.True(car.isGhost && turns == 2);
+        Assert.Equal(6, car.nowDistance - d, 0); // 3 m/s, with no hop
     }
 
     [Fact]

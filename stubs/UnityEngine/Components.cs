@@ -25,7 +25,6 @@ namespace UnityEngine
                 if (sharedMaterial.owner != this) sharedMaterial = new Material(sharedMaterial) { owner = this };
                 return sharedMaterial;
             }
-            set => sharedMaterial = value;
         }
 
         bool seen;

@@ -79,7 +79,7 @@ namespace UnityEngine.UI
     }
 
     public class Text : Graphic { public string text = ""; }
-    public class Selectable : EventSystems.UIBehaviour { public bool interactable = true; }
+    public class Selectable : EventSystems.UIBehaviour { }
 
     public class Button : Selectable
     {

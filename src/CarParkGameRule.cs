@@ -550,7 +550,6 @@ public class CarParkGameRule : MonoBehaviour {
 
         MotorSkidPosition target = (MotorSkidPosition)note.sender;
         ShowSkidMotor(target.targetTransformPosition);
-        checkShowWin = true;
 
     }
 
@@ -583,6 +582,7 @@ public class CarParkGameRule : MonoBehaviour {
         userCar.transform.forward = targetNewTransform.forward;
         userCar.transform.position = targetNewTransform.position;
         userCar.GetRigid.velocity = (maxSpeedSkidInDoor / 3.6f) * targetNewTransform.forward;
+        checkShowWin = true;
     }
 
 

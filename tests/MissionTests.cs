@@ -76,6 +76,11 @@ public class MissionTests : GameTest
         Place(garage + new Vector3(0, 0, 7), "0.6", -20);
         Assert.Equal(4, Get<UITween>("Door").transform.localPosition.y);
         Assert.InRange(rule.userCar.GetRigid.velocity.magnitude, 0.8f, 2); // capped to 2, then rolling out
+        // Slow into the skid zone, it is set on the mark and brakes to rest there before the cheer.
+        Place(garage + new Vector3(0, 0, 1), "3", -2);
+        Assert.Equal(0, rule.userCar.Speed);
+        Assert.InRange(Bike.position.z - GameObject.Find("SkidTarget").transform.position.z, 0, 4.2f); // 11.1 m/s braked at 15 m/s²
+        Assert.Contains("LevelComplete", MasterAudio.Played);
     }
 
     [Fact]

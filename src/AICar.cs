@@ -198,6 +198,10 @@ public class AICar : MonoBehaviour
         {
             isRun = true;
         }
+        else
+        {
+            Invoke("ReBack", 4);
+        }
 
     }
 

@@ -142,7 +142,10 @@ public class CarParkGameRule : MonoBehaviour {
         userCarDriverAnimator = bus.GetComponent<MotorDriverAnimator>();
         motorDriverFirstView = bus.GetComponentInChildren<MotorDriverFirstView>();
         followCamera.target = bus.transform.FindChild("CameraTarget");
-        levelCreator.startPoint.SetActive(false);
+        if (levelCreator.startPoint != null)
+        {
+            levelCreator.startPoint.SetActive(false);
+        }
         if (Main.Sington().GetUserData().nowlevel == 1)
         {
         }
@@ -211,7 +214,7 @@ public class CarParkGameRule : MonoBehaviour {
         {
             if (!userCar.controlByOther)
             {
-                if (time > 0)
+                if (time > 0 && !isWin)
 				{
                     time -= Time.deltaTime;
                 }
@@ -263,7 +266,7 @@ public class CarParkGameRule : MonoBehaviour {
         {
             Invoke("ShowOutSideOver", 2.5f);
             Invoke("ShowExplosion", 1f);
-            if (motorDriverFirstView.enabled||followCamera.cameraName=="FirstView")
+            if ((motorDriverFirstView != null && motorDriverFirstView.enabled)||followCamera.cameraName=="FirstView")
             {
                 ChangeCameraViewWithCarControl();
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Mounts or dismounts the player on car: V rides, C gets off, each behind a one-second fade.
+/// Mounts or dismounts the player on car: V rides while someone is in its trigger zone, C gets off, each behind a one-second fade.
 /// </summary>
 public class GoUpTriger : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class GoUpTriger : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.V))
+        if (havePeople && Input.GetKeyDown(KeyCode.V))
         {
             // The fade calls DoRide by name on this object, so renaming the method breaks it.
             FadeEffect.DoFade(1f, gameObject, "DoRide", 0);

@@ -164,6 +164,7 @@ public class ItemBuyButton : SDKComponent
 		{
 			c = Color.white * 0.5f;
 			c.a =1;
+			paintColor.color = c;
 			// Wheels load their icon from Resources/Icon by the item's icon name.
 			paintColor.sprite = Resources.Load<Sprite>("Icon/"+data.icon);
 			paintColor.SetNativeSize();
@@ -172,6 +173,7 @@ public class ItemBuyButton : SDKComponent
 		{
 			c = Color.white * 0.5f;
 			c.a =1;
+			paintColor.color = c;
 			paintColor.SetNativeSize();
 		}
 		button.color = lockButtonColor;

@@ -42,8 +42,8 @@ public class ItemListCtrl : MonoBehaviour
 		public void CreatList(List<GDEItemData> datas)
 	{
 
-		// Template mode rebuilds from scratch and widens plane by 100 per item, e.g. 5 items give
-		// a width of 500.
+		// Template mode rebuilds from scratch and widens plane by 115 per item, e.g. 5 items give
+		// a width of 575.
 		if(copyobj != null){
 
 				for(int i =0; i < list.Count;i++ ){
@@ -52,7 +52,7 @@ public class ItemListCtrl : MonoBehaviour
 			list = new List<GameObject>();
 			itemList.Clear();
 				
-			plane.sizeDelta = new Vector2(datas.Count * 100,100);
+			plane.sizeDelta = new Vector2(datas.Count * 115,100);
 		}
 		for(int i = 0; i < datas.Count;i++)
 		{

@@ -8,10 +8,10 @@ public class MotorSkidPosition : MonoBehaviour {
 	public static List<MotorSkidPosition> skipPositions = new List<MotorSkidPosition>();
     //==================================● BEGIN INITIALIZATION ●====================================
     public static void ResetSkipPosition() {
+        // Destroyed zones compare equal to null and are dropped from the static list.
+        skipPositions.RemoveAll(p => p == null);
         for (int i = 0; i < skipPositions.Count; i++)
         {
-            // Destroyed zones stay in the static list and compare equal to null, so they are
-            // skipped.
             if(skipPositions[i] != null)
             {
                 skipPositions[i].enabled = true;

@@ -114,6 +114,7 @@ public class GarageTests : GameTest
         Run("tap Garage OnRight");
         var wheels = G.wheels.itemList;
         Assert.Equal("paint1 paint2 paint3 wheel1 wheel3", Keys(G.paints) + " " + Keys(G.wheels));
+        Assert.InRange(G.paints.list[2].GetComponent<RectTransform>().anchoredPosition.x + 50, 0, G.paints.plane.sizeDelta.x); // a 100 wide row
         Run("tap Garage WheelClick", "tap WheelsItem(Clone)#2 OnClick");
         Assert.True(SDKManager.CompleteRewardAd());
         Assert.True(Car.nowwheel.Key == "wheel3" && Selected(wheels[1]));

@@ -21,6 +21,9 @@ public class LevelTests : GameTest
         Assert.Equal("3", Get<Text>("LevelButton0").text);
         Assert.False(Shown("LevelButton1"));
         Assert.Same(dots.choosePoint, dots.points[1].sprite);
+        dots.Creat(); // again, as when the page count changes
+        Run("wait 0.1");
+        Assert.Equal(2, dots.points.Count);
         Run("tap PageSelect OnPrePage");
         Assert.Equal("1", Get<Text>("LevelButton0").text);
         Run("tap PageSelect OnNextPage", "tap PageSelect OnSelectLevel 0", "wait 1.5");
@@ -85,6 +88,7 @@ public class LevelTests : GameTest
     public void OnlyAFastHitOnSolidNonGroundCrashes()
     {
         CarParkGameRule rule = Ride();
+        rule.motorDriverFirstView = null; // a model with no first-person mount
         Vector3 at = rule.userCar.transform.position;
         foreach (var (z, layer) in new[] { (3, 0), (8, 9), (20, 0) })
         {

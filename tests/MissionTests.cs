@@ -132,6 +132,19 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void TheClockStopsAtTheWinSoNoTimeOutFollows()
+    {
+        var rule = Ride();
+        rule.levelCreator.missionCount = 1;
+        rule.levelCreator.finalPoint = null;
+        PickUp();
+        Place(Find<ParkingGetOffArea>().transform.position, "5"); // the win has begun
+        rule.time = 1;
+        Run("wait 3");
+        Assert.True(Shown("Win") && !Shown("Fail"));
+    }
+
+    [Fact]
     public void WinningTheLastLevelWithNoFinalPointPaysForNewStarsOnly()
     {
         Main.Sington().GetNowLevelData(3).nowStars = 1;

@@ -113,6 +113,9 @@ public class WorldTests : GameTest
     {
         Ride();
         Transform jeep = GameObject.Find("Jeep").transform;
+        Run("key V", "wait 1.5");
+        Assert.False(jeep.GetComponent<VehicleController>().isCanUse); // away from its zone
+        Bike.position = jeep.position + new Vector3(2, 0, 0);
         Run("axis Vertical 1", "key V", "wait 0.5");
         Assert.True(Get<Image>("FadeEffect").color.a > 0.4f && jeep.position.z == -20);
         Run("wait 1");

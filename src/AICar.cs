@@ -15,7 +15,7 @@ public class AICar : MonoBehaviour
     public float totleDistance;
     public float nowDistance;
 
-    private Vector3 vec3 = Vector3.zero;
+    private Vector3 localTarget = Vector3.zero;
     public bool isGhost;
     public GameObject carModel;
     double lastTime;
@@ -47,11 +47,11 @@ public class AICar : MonoBehaviour
     {
         if (!isGhost)
         {
-            vec3 = transform.InverseTransformPoint(targetPosition);
-            if (vec3.z >= 0)
+            localTarget = transform.InverseTransformPoint(targetPosition);
+            if (localTarget.z >= 0)
             {
                 transform.Translate(0, 0, speed * Time.deltaTime);
-                transform.Rotate(0, Mathf.Atan(vec3.x / vec3.z) * steerSpeed * Time.deltaTime, 0);
+                transform.Rotate(0, Mathf.Atan(localTarget.x / localTarget.z) * steerSpeed * Time.deltaTime, 0);
             }
             else
             {
@@ -194,7 +194,7 @@ public class AICar : MonoBehaviour
             return;
         }
 
-        if (Physics.Raycast(transform.position + transform.transform.up * 0.1f, -transform.transform.up, 1, groundLayer))
+        if (Physics.Raycast(transform.position + transform.up * 0.1f, -transform.up, 1, groundLayer))
         {
             isRun = true;
         }

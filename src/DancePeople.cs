@@ -60,13 +60,13 @@ public class DancePeople : MonoBehaviour
 		{
 			// Computes the yaw that faces the target, restores the rotation, then turns toward
 			// that yaw at up to 300 degrees per second so only heading changes.
-			Quaternion oldq = transform.rotation;
+			Quaternion oldRotation = transform.rotation;
 
 			transform.forward = walkPoints[nowPoint].position-transform.position;
-			Vector3 old = new Vector3(0,transform.eulerAngles.y,0);
-			transform.rotation= oldq;
+			Vector3 targetEuler = new Vector3(0,transform.eulerAngles.y,0);
+			transform.rotation= oldRotation;
 
-			transform.rotation = Quaternion.RotateTowards(transform.rotation,Quaternion.Euler(old),300 * Time.deltaTime);
+			transform.rotation = Quaternion.RotateTowards(transform.rotation,Quaternion.Euler(targetEuler),300 * Time.deltaTime);
 
 			transform.Translate(0,0,1 * Time.deltaTime);
 

@@ -55,9 +55,9 @@ public class LevelMap : MonoBehaviour {
         motorMissionPointList.Clear();
         // By default GetComponentsInChildren skips inactive objects and also includes this object
         // itself.
-        List<MotorMissionPoint> tempTrashPageList = this.gameObject.GetComponentsInChildren<MotorMissionPoint>().ToList();
-        if (tempTrashPageList.Count > 0) {
-            motorMissionPointList.AddRange(tempTrashPageList);
+        List<MotorMissionPoint> childMissionPoints = this.gameObject.GetComponentsInChildren<MotorMissionPoint>().ToList();
+        if (childMissionPoints.Count > 0) {
+            motorMissionPointList.AddRange(childMissionPoints);
         }
     }
     //[获取列表中距离范围内的任务点]
@@ -66,22 +66,22 @@ public class LevelMap : MonoBehaviour {
             // Null or empty input returns null, not an empty list.
             return null;
         }
-        Vector3 tempV3 = Vector3.zero;
+        Vector3 offset = Vector3.zero;
         //获取可用任务点
-        List<MotorMissionPoint> adlList = new List<MotorMissionPoint>();
+        List<MotorMissionPoint> availableList = new List<MotorMissionPoint>();
         for (int i=0; i < targetList.Count; i++) {
             //与参考对象的水平距离
             if (targetTransform != null) {
-                tempV3 = targetList[i].transform.position - targetTransform.position;
-                tempV3.y = 0;
+                offset = targetList[i].transform.position - targetTransform.position;
+                offset.y = 0;
             }
             // Without a reference transform, every point is kept. Otherwise the horizontal
             // distance must be strictly between minDistance and maxDistance.
-            if (targetTransform == null || (targetTransform != null && tempV3.magnitude < maxDistance && tempV3.magnitude > minDistance)) {
-                adlList.Add(targetList[i]);
+            if (targetTransform == null || (targetTransform != null && offset.magnitude < maxDistance && offset.magnitude > minDistance)) {
+                availableList.Add(targetList[i]);
             }
         }
-        return adlList;
+        return availableList;
     }
     //[搜索子类任务点]
     [ContextMenu("SearchChildrenTrashPointList")]
@@ -96,11 +96,11 @@ public class LevelMap : MonoBehaviour {
     public void SearchChildrenTrashPointList(Transform target, ref List<MotorMissionPoint> resultList) {
         for (int i = 0; i < target.childCount; i++) {
             Transform t = target.GetChild(i);
-            MotorMissionPoint trashPoint = t.gameObject.GetComponent<MotorMissionPoint>();
-            if (trashPoint != null) {
+            MotorMissionPoint missionPoint = t.gameObject.GetComponent<MotorMissionPoint>();
+            if (missionPoint != null) {
                 // The match is on the parent's name. Children of a mission point are not searched.
                 if (target.name.Contains(parentKeyStr)) {
-                    resultList.Add(trashPoint);
+                    resultList.Add(missionPoint);
                 }
             }
             else {

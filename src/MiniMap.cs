@@ -145,13 +145,13 @@ public class MiniMap : MonoBehaviour
             }
         }
 
-        GameObject  mapition                            = new GameObject();
-        mapition.name = miniPoint.gameObject.name;
-        miniPoint.inMiniMapUI            = mapition.AddComponent<Image>();
+        GameObject  icon                            = new GameObject();
+        icon.name = miniPoint.gameObject.name;
+        miniPoint.inMiniMapUI            = icon.AddComponent<Image>();
         miniPoint.inMiniMapUI.sprite     = miniPoint.pointSptite;
-        mapition.transform.SetParent(map);
+        icon.transform.SetParent(map);
         miniPoint.inMiniMapUI.rectTransform.sizeDelta = new Vector2(miniPoint.width, miniPoint.height);
-        mapition.transform.localScale    = Vector3.one;
+        icon.transform.localScale    = Vector3.one;
         miniPoint.inMiniMapUI.color = miniPoint.uiColor;
         points.Add(miniPoint);
     }

@@ -401,7 +401,7 @@ public class CarParkGameRule : MonoBehaviour {
 
         DOVirtual.DelayedCall(1f, () => { SetShowSkipButton(); });
 
-        DOVirtual.DelayedCall(0.5f, () => { SetPassagerSeatState(false);; });
+        DOVirtual.DelayedCall(0.5f, () => { SetPassagerSeatState(false); });
     }
     void MotorBikeEndGetOff(NotificationCenter.Notification note)
     {
@@ -425,7 +425,7 @@ public class CarParkGameRule : MonoBehaviour {
         {
             if (levelCreator.finalPoint != null)
             {
-                levelCreator.finalPoint.gameObject.SetActive(true);
+                levelCreator.finalPoint.SetActive(true);
                 levelCreator.finalPoint.transform.localScale = Vector3.zero;
             }
             else

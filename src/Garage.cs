@@ -230,7 +230,7 @@ public class Garage : SDKComponent
     	if(nowCar == 0)
     	{
     		leftButton.enabled = false;
-;    		leftImage.color = disableColor;
+    		leftImage.color = disableColor;
     	}
     	else 
     	{
@@ -254,10 +254,10 @@ public class Garage : SDKComponent
 
     	for (int i = 0; i < carShows.Count; i++) 
     	{
-    		carShows[i].gameObject.SetActive(false);
+    		carShows[i].SetActive(false);
     	}
 
-    	carShows[nowCar].gameObject.SetActive(true);
+    	carShows[nowCar].SetActive(true);
        
 
         // isnowPageLock tracks the lock overlay state so its tween only plays when the state

@@ -91,15 +91,15 @@ public class InfoWindowsCtrl : MonoBehaviour
         if (isTip)
         {
             // Buttons are hidden by zero scale, not by deactivation.
-            sington.ok.transform.localScale = new Vector3(1f, 1f, 1f);
-            sington.yes.transform.localScale = new Vector3(0f, 0f, 0f);
-            sington.no.transform.localScale = new Vector3(0f, 0f, 0f);
+            sington.ok.transform.localScale = Vector3.one;
+            sington.yes.transform.localScale = Vector3.zero;
+            sington.no.transform.localScale = Vector3.zero;
         }
         else
         {
-            sington.ok.transform.localScale = new Vector3(0f, 0f, 0f);
-            sington.yes.transform.localScale = new Vector3(1f, 1f, 1f);
-            sington.no.transform.localScale = new Vector3(1f, 1f, 1f);
+            sington.ok.transform.localScale = Vector3.zero;
+            sington.yes.transform.localScale = Vector3.one;
+            sington.no.transform.localScale = Vector3.one;
         }
     }
 

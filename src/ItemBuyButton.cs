@@ -134,7 +134,7 @@ public class ItemBuyButton : SDKComponent
     public void OnNoAd()
     {
 		
-		InfoWindowsCtrl.AddInfo(this.gameObject,"No Ad Available PLEASE CHECK YOUR INTERNET CONNECTION.","",true,"");
+		InfoWindowsCtrl.AddInfo(this.gameObject,InfoWindowsCtrl.notAdCheckInternet,"",true,"");
 
 		} 
 

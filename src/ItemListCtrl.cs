@@ -62,7 +62,7 @@ public class ItemListCtrl : MonoBehaviour
 			if(list.Count <= i)
 			{
 				Debug.Log(this.gameObject.name + " : CreatList : ");
-				GameObject Obj = GameObject.Instantiate(copyobj) as GameObject;
+				GameObject Obj = GameObject.Instantiate(copyobj);
 			
 				Obj.transform.SetParent(plane);
 				Obj.transform.localScale = Vector3.one;

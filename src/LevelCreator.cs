@@ -50,7 +50,7 @@ public class LevelCreator : MonoBehaviour
         LevelMap map = LevelMap.GetInstance();
         List<MotorMissionPoint> points = map.GetAvailableMotorMissionPointList(map.motorMissionPointList, lastPoint ? lastPoint.transform : null);
         lastPoint = points[Random.Range(0, points.Count)];
-        GameObject area = (GameObject)Instantiate(prefab, map.MissionPointPositionToParkAreaPosition(lastPoint), lastPoint.transform.rotation);
+        GameObject area = Instantiate(prefab, map.MissionPointPositionToParkAreaPosition(lastPoint), lastPoint.transform.rotation);
         area.SetActive(true);
         NotificationCenter.DefaultCenter.PostNotification(this, "LevelParkingAreaMade");
         return area;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class ParkArea : MonoBehaviour {
 
@@ -69,9 +68,6 @@ public class ParkArea : MonoBehaviour {
 					// Clamped so progress stops at exactly 1.
 					time = completeTime;
 				succeed = true;
-					Hashtable has = new Hashtable();
-
-					has["fuck"] = gameObject;
 					if(bar)
 				Destroy(bar.gameObject);
 					if(busParkingArea) {
